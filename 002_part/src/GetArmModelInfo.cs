@@ -1,0 +1,54 @@
+using Lanvilia.IR;
+using System;
+
+public class GetArmModelInfo
+{
+    /// <summary>
+    /// Reads the model over a short-lived connection and returns the read status, or the disconnect
+    /// status if the read succeeded.
+    /// </summary>
+    public static StatusCode Run(string controllerIP, bool useLocalProxy = true)
+    {
+        var arm = new Arm(controllerIP, useLocalProxy);
+
+        //连接机器人
+        var ret = arm.Connect().GetAwaiter().GetResult();
+        if (ret != StatusCode.OK)
+        {
+            Console.WriteLine("Connect Robot Failed: " + ret.GetDescription());
+            return ret;
+        }
+
+        try
+        {
+            (var rModelInfo, ret) = arm.GetArmModelInfo();
+            if (ret != StatusCode.OK)
+            {
+                Console.WriteLine("Get Robot Model Failed: " + ret.GetDescription());
+            }
+            else
+            {
+                Console.WriteLine("Model: " + rModelInfo);
+            }
+        }
+        catch (Exception ex)
+        {
+            Console.WriteLine("执行过程中发生异常/Exception occurred during execution: " + ex.Message);
+            ret = StatusCode.OtherReason;
+        }
+        finally
+        {
+            //断开机器人连接
+            var ret2 = arm.Disconnect();
+            if (ret2 != StatusCode.OK)
+            {
+                Console.WriteLine(ret2.GetDescription());
+                // Only an OK result is replaced, so the caller sees the first error that happened.
+                if (ret == StatusCode.OK)
+                    ret = ret2;
+            }
+        }
+
+        return ret;
+    }
+}

@@ -1,0 +1,11 @@
+namespace Lanvilia.IR.Types
+{
+	/// <summary>
+	/// Stepping uses the jog step sizes and Continuous ignores them.
+	/// </summary>
+	public enum MoveMode
+	{
+		Continuous,
+		Stepping
+	}
+}
