@@ -34,7 +34,7 @@ public class TFCoordinateTest
             
             var tf = new Coordinate();
             // 计算坐标系
-            (var data, code) = robot.CoordinateSystem.Calculate(CoordinateType.LOCK_TF, zPositions);
+            (var data, code) = robot.CoordinateSystem.Calculate(CoordinateType.ToolCoordinate, zPositions);
             if (code == StatusCode.OK) 
             {
                 Console.WriteLine("计算TF坐标系成功/Calculate TF Coordinate Success");
@@ -51,9 +51,9 @@ public class TFCoordinateTest
             tf.Id = 5;
             tf.Data = data;
             // 先删除现有的坐标系
-            code = robot.CoordinateSystem.Delete(CoordinateType.LOCK_TF, tf.Id);
+            code = robot.CoordinateSystem.Delete(CoordinateType.ToolCoordinate, tf.Id);
             Console.WriteLine("删除现有坐标系/Delete Existing Coordinate: " + code.GetDescription());
-            code = robot.CoordinateSystem.Add(CoordinateType.LOCK_TF, tf);
+            code = robot.CoordinateSystem.Add(CoordinateType.ToolCoordinate, tf);
             if (code == StatusCode.OK) 
             {
                 Console.WriteLine("添加TF坐标系成功/Add TF Coordinate Success");
@@ -65,7 +65,7 @@ public class TFCoordinateTest
             }
             
             // 获取坐标系列表
-            (var coordList, code) = robot.CoordinateSystem.GetCoordinateList(CoordinateType.LOCK_TF);
+            (var coordList, code) = robot.CoordinateSystem.GetCoordinateList(CoordinateType.ToolCoordinate);
             if (code == StatusCode.OK) 
             {
                 Console.WriteLine("获取TF坐标系列表成功/Get TF Coordinate List Success");
@@ -78,7 +78,7 @@ public class TFCoordinateTest
             }
             
             // 获取坐标系
-            (var coord, code) = robot.CoordinateSystem.Get(CoordinateType.LOCK_TF, tf.Id);
+            (var coord, code) = robot.CoordinateSystem.Get(CoordinateType.ToolCoordinate, tf.Id);
             if (code == StatusCode.OK) 
             {
                 Console.WriteLine("获取TF坐标系成功/Get TF Coordinate Success");
@@ -92,7 +92,7 @@ public class TFCoordinateTest
             
             // 更新坐标系
             coord.Name = "test";
-            code = robot.CoordinateSystem.Update(CoordinateType.LOCK_TF, coord);
+            code = robot.CoordinateSystem.Update(CoordinateType.ToolCoordinate, coord);
             if (code == StatusCode.OK) 
             {
                 Console.WriteLine("更新TF坐标系成功/Update TF Coordinate Success");
@@ -104,7 +104,7 @@ public class TFCoordinateTest
             }
             
             // 删除坐标系
-            code = robot.CoordinateSystem.Delete(CoordinateType.LOCK_TF, tf.Id);
+            code = robot.CoordinateSystem.Delete(CoordinateType.ToolCoordinate, tf.Id);
             if (code == StatusCode.OK) 
             {
                 Console.WriteLine("删除TF坐标系成功/Delete TF Coordinate Success");

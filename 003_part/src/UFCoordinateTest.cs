@@ -34,7 +34,7 @@ public class UFCoordinateTest
             
             var uf = new Coordinate();
             // 计算坐标系
-            (var data, code) = robot.CoordinateSystem.Calculate(CoordinateType.USER_FRAME, zPositions);
+            (var data, code) = robot.CoordinateSystem.Calculate(CoordinateType.UserCoordinate, zPositions);
             if (code == StatusCode.OK) 
             {
                 Console.WriteLine("计算UF坐标系成功/Calculate UF Coordinate Success");
@@ -51,9 +51,9 @@ public class UFCoordinateTest
             uf.Id = 5;
             uf.Data = data;
             // 先删除现有的坐标系
-            code = robot.CoordinateSystem.Delete(CoordinateType.USER_FRAME, uf.Id);
+            code = robot.CoordinateSystem.Delete(CoordinateType.UserCoordinate, uf.Id);
             Console.WriteLine("删除现有坐标系/Delete Existing Coordinate: " + code.GetDescription());
-            code = robot.CoordinateSystem.Add(CoordinateType.USER_FRAME, uf);
+            code = robot.CoordinateSystem.Add(CoordinateType.UserCoordinate, uf);
             if (code == StatusCode.OK) 
             {
                 Console.WriteLine("添加UF坐标系成功/Add UF Coordinate Success");
@@ -65,7 +65,7 @@ public class UFCoordinateTest
             }
             
             // 获取坐标系列表
-            (var coordList, code) = robot.CoordinateSystem.GetCoordinateList(CoordinateType.USER_FRAME);
+            (var coordList, code) = robot.CoordinateSystem.GetCoordinateList(CoordinateType.UserCoordinate);
             if (code == StatusCode.OK) 
             {
                 Console.WriteLine("获取UF坐标系列表成功/Get UF Coordinate List Success");
@@ -78,7 +78,7 @@ public class UFCoordinateTest
             }
             
             // 获取坐标系
-            (var coord, code) = robot.CoordinateSystem.Get(CoordinateType.USER_FRAME, uf.Id);
+            (var coord, code) = robot.CoordinateSystem.Get(CoordinateType.UserCoordinate, uf.Id);
             if (code == StatusCode.OK) 
             {
                 Console.WriteLine("获取UF坐标系成功/Get UF Coordinate Success");
@@ -92,7 +92,7 @@ public class UFCoordinateTest
             
             // 更新坐标系
             coord.Name = "test";
-            code = robot.CoordinateSystem.Update(CoordinateType.USER_FRAME, coord);
+            code = robot.CoordinateSystem.Update(CoordinateType.UserCoordinate, coord);
             if (code == StatusCode.OK) 
             {
                 Console.WriteLine("更新UF坐标系成功/Update UF Coordinate Success");
@@ -104,7 +104,7 @@ public class UFCoordinateTest
             }
             
             // 删除坐标系
-            code = robot.CoordinateSystem.Delete(CoordinateType.USER_FRAME, uf.Id);
+            code = robot.CoordinateSystem.Delete(CoordinateType.UserCoordinate, uf.Id);
             if (code == StatusCode.OK) 
             {
                 Console.WriteLine("删除UF坐标系成功/Delete UF Coordinate Success");

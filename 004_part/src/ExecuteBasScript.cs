@@ -1,7 +1,6 @@
 using Lanvilia.IR;
 using Lanvilia.IR.Types;
 using Lanvilia.IR.BasScript;
-using Lanvilia.SE.Packets;
 
 /// <summary>
 /// 执行Bas脚本程序/Execute BasScript Program
@@ -33,7 +32,7 @@ public class ExecuteBasScript
             var script = new BasScript("test_bas");
 
             // 添加条件判断
-            status = script.Logical.IF(RegisterType.User_Register, 1, OtherType.Constant, 0, BooleanOperator.Equal);
+            status = script.Logical.IF(RegisterType.R, 1, OtherType.VALUE, 0, BooleanOperator.EQ);
             // Each builder step returns early on failure, so a half-built script is never
             // executed. The finally block still disconnects.
             if (status != StatusCode.OK)
@@ -47,8 +46,8 @@ public class ExecuteBasScript
             var motionPara = new BasScript.ExtraParam();
             motionPara.Acceleration(80);
 
-            status = script.Motion.MoveJoint(MovePoseType.GivenPointPose, 1,
-                                          SpeedType.Percentage, 30, SmoothType.PercentageR, 10, motionPara);
+            status = script.Motion.MoveJoint(MovePoseType.PR, 1,
+                                          SpeedType.VALUE, 30, SmoothType.SD, 10, motionPara);
             if (status != StatusCode.OK)
             {
                 Console.WriteLine("添加运动控制失败/Add Motion Control Failed: " + status.GetDescription());
@@ -56,7 +55,7 @@ public class ExecuteBasScript
             }
 
             // 添加赋值操作
-            status = script.AssignValue(AssignType.Assign, 1, 99);
+            status = script.AssignValue(AssignType.R, 1, 99);
             if (status != StatusCode.OK)
             {
                 Console.WriteLine("添加赋值操作失败/Add Assignment Operation Failed: " + status.GetDescription());

@@ -1,6 +1,5 @@
 using Lanvilia.IR;
 using Lanvilia.IR.Types;
-using Lanvilia.SE.Packets;
 using System.Diagnostics;
 
 /// <summary>

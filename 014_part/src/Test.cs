@@ -13,8 +13,11 @@ public class Test
         // Must be the controller's address on the local network.
         const string controllerIP = "10.27.1.254";  // <---- INPUT VALUE HERE
         
+        // The first command-line argument, when given, replaces the address above.
+        string[] args = Environment.GetCommandLineArgs()[1..];
+
         // Create arm instance
-        var controller = new Arm(controllerIP);
+        var controller = new Arm(args.Length > 0 ? args[0] : controllerIP);
         
         // Connect to controller
         var code = await controller.Connect();

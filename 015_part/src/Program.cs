@@ -5,13 +5,13 @@ public class Test
 {
     public async static Task Main()
     {
-        Lanvilia.IR.Arm arm = new Lanvilia.IR.Arm();
-        // Connects to a controller on this same machine in motion mode.
-        StatusCode statuscode = await arm.ConnectAsync("127.0.0.1", ConnectType.MOTION);
+        Lanvilia.IR.Arm arm = new Lanvilia.IR.Arm("127.0.0.1", false);
+        // Connects directly (no local proxy) to a controller on this same machine.
+        StatusCode statuscode = await arm.Connect();
 
-        // Any status other than Success ends the program early, so the success message prints only
+        // Any status other than OK ends the program early, so the success message prints only
         // after a connection.
-        if (StatusCode.Success != statuscode)
+        if (StatusCode.OK != statuscode)
         {
             Console.WriteLine("Connect failed! {0}", statuscode);
             return;

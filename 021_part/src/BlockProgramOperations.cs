@@ -47,7 +47,7 @@ public class BlockProgramOperations
             string downloadDir = GetTestFilePath("download");
 
             // 1. 上传积木块程序文件 / Upload block program file
-            statusCode = arm.FileManager.Upload(testFilePath, FileType.BlockProgram, overwrite: true);
+            statusCode = arm.FileManager.Upload(testFilePath, FileType.BlockProgram, overWriting: true);
             if (statusCode == StatusCode.OK)
             {
                 Console.WriteLine("积木块程序文件上传成功/Block Program File Upload Success: " + testFileName);

@@ -45,7 +45,7 @@ public class TmpFileOperations
             string downloadDir = GetTestFilePath("download");
 
             // 1. 上传临时文件 / Upload temporary file
-            statusCode = arm.FileManager.Upload(testFilePath, FileType.Tmp, overwrite: true);
+            statusCode = arm.FileManager.Upload(testFilePath, FileType.TmpFile, overWriting: true);
             if (statusCode == StatusCode.OK)
             {
                 Console.WriteLine("临时文件上传成功/Temporary File Upload Success: " + testFileName);
@@ -63,7 +63,7 @@ public class TmpFileOperations
 
             // 2. 下载临时文件 / Download temporary file
             // 下载到 test_files 下的 download 目录下
-            statusCode = arm.FileManager.Download(testFileName, FileType.Tmp, downloadDir);
+            statusCode = arm.FileManager.Download(testFileName, FileType.TmpFile, downloadDir);
             if (statusCode == StatusCode.OK)
             {
                 Console.WriteLine("临时文件下载成功/Temporary File Download Success: " + testFileName);
@@ -96,7 +96,7 @@ public class TmpFileOperations
             Thread.Sleep(1000);
 
             // 4. 删除临时文件 / Delete temporary file
-            statusCode = arm.FileManager.Delete(testFileName, FileType.Tmp);
+            statusCode = arm.FileManager.Delete(testFileName, FileType.TmpFile);
             if (statusCode == StatusCode.OK)
             {
                 Console.WriteLine("临时文件删除成功/Temporary File Delete Success: " + testFileName);

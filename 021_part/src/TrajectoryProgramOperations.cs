@@ -45,7 +45,7 @@ public class TrajectoryProgramOperations
             string downloadDir = GetTestFilePath("download");
 
             // 1. 上传轨迹程序文件 / Upload trajectory program file
-            statusCode = arm.FileManager.Upload(testFilePath, FileType.Trajectory, overwrite: true);
+            statusCode = arm.FileManager.Upload(testFilePath, FileType.TrajectoryProgram, overWriting: true);
             if (statusCode == StatusCode.OK)
             {
                 Console.WriteLine("轨迹程序文件上传成功/Trajectory Program File Upload Success: " + testFileName);
@@ -63,7 +63,7 @@ public class TrajectoryProgramOperations
 
             // 2. 下载轨迹程序文件 / Download trajectory program file
             // 下载到 test_files 下的 download 目录下
-            statusCode = arm.FileManager.Download(testFileName, FileType.Trajectory, downloadDir);
+            statusCode = arm.FileManager.Download(testFileName, FileType.TrajectoryProgram, downloadDir);
             if (statusCode == StatusCode.OK)
             {
                 Console.WriteLine("轨迹程序文件下载成功/Trajectory Program File Download Success: " + testFileName);
@@ -96,7 +96,7 @@ public class TrajectoryProgramOperations
             Thread.Sleep(1000);
 
             // 4. 删除轨迹程序文件 / Delete trajectory program file
-            statusCode = arm.FileManager.Delete(testFileName, FileType.Trajectory);
+            statusCode = arm.FileManager.Delete(testFileName, FileType.TrajectoryProgram);
             if (statusCode == StatusCode.OK)
             {
                 Console.WriteLine("轨迹程序文件删除成功/Trajectory Program File Delete Success: " + testFileName);

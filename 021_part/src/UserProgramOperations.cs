@@ -45,7 +45,7 @@ public class UserProgramOperations
             string downloadDir = GetTestFilePath("download");
 
             // 1. 上传用户程序文件 / Upload user program file
-            statusCode = arm.FileManager.Upload(testFilePath, FileType.UserProgram, overwrite: true);
+            statusCode = arm.FileManager.Upload(testFilePath, FileType.UserProgram, overWriting: true);
             if (statusCode == StatusCode.OK)
             {
                 Console.WriteLine("用户程序文件上传成功/User Program File Upload Success: " + testFileName);

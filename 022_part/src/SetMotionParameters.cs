@@ -92,7 +92,7 @@ public class SetMotionParameters
             
             // 设置TCS - 运动时坐标系类型
             // Set TCS - Coordinate system type during motion
-            statusCode = arm.Motion.SetTCS(TCSType.User);
+            statusCode = arm.Motion.SetTCS(TCSType.USER);
             if (statusCode == StatusCode.OK)
             {
                 Console.WriteLine("设置TCS成功");

@@ -371,6 +371,14 @@ public class Arm : IDisposable
 	}
 
 	/// <summary>
+	/// 同步连接：Connect() 的同步形式，等待连接完成后返回其状态
+	/// </summary>
+	public StatusCode ConnectSync()
+	{
+		return Connect().GetAwaiter().GetResult();
+	}
+
+	/// <summary>
 	/// Drops every sub-interface, so those properties return null until Connect rebuilds them. The
 	/// REST client is kept. The proxy process is stopped.
 	/// </summary>

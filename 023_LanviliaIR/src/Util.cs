@@ -27,7 +27,7 @@ namespace Lanvilia.IR
             return new string(Enumerable.Repeat(str, length).Select(s => s[random.Next(s.Length)]).ToArray());
         }
 
-        public static (object result, StatusCode error) CheckRpcResponse(string controllerIP, RestResponse response)
+        public static (dynamic Value, StatusCode StatusCode) CheckRpcResponse(string controllerIP, RestResponse response)
         {
             if (response == null) return (null, StatusCode.WrongDataFormat);
             // Transport failures, such as a timeout or a non-success HTTP status, become -255 with

@@ -1,4 +1,5 @@
 using Lanvilia.IR;
+using Types = Lanvilia.IR.Types;
 
 /// <summary>
 /// 操作示例：连续示教运动
@@ -36,7 +37,7 @@ public class ContinuousJogging
                 Console.WriteLine($"当前机器人模式/Current robot mode: {userOpMode}");
 
                 // 检查机器人操作模式
-                if (userOpMode != Types.UserOpMode.MANUAL_T1 && userOpMode != Types.UserOpMode.MANUAL_T2)
+                if (userOpMode != Types.UserOpMode.LIMIT_MANUAL && userOpMode != Types.UserOpMode.UNLIMITED_MANUAL)
                 {
                     Console.WriteLine("示教运动必须在机器人手动模式下/Jogging must be in manual mode");
                     // This return still runs the finally block, so the controller is disconnected
@@ -54,7 +55,7 @@ public class ContinuousJogging
 
             // 执行连续示教运动
             int axisNumber = 3;  // 轴3
-            var moveMode = Types.MoveMode.CONTINUOUSMOVE;  // 连续模式
+            var moveMode = Types.MoveMode.Continuous;  // 连续模式
             // Continuous mode ignores step length and angle, so both are passed as zero.
             double stepLength = 0;  // 步长（连续模式不需要）
             double stepAngle = 0;   // 步角度（连续模式不需要）

@@ -1,4 +1,5 @@
 using Lanvilia.IR;
+using Types = Lanvilia.IR.Types;
 
 /// <summary>
 /// Same connect, mode check, stop and disconnect pattern as ContinuousJogging, but with several
@@ -35,7 +36,7 @@ public class MultiJogging
                 Console.WriteLine($"当前机器人模式/Current robot mode: {userOpMode}");
 
                 // 检查机器人操作模式
-                if (userOpMode != Types.UserOpMode.MANUAL_T1 && userOpMode != Types.UserOpMode.MANUAL_T2)
+                if (userOpMode != Types.UserOpMode.LIMIT_MANUAL && userOpMode != Types.UserOpMode.UNLIMITED_MANUAL)
                 {
                     Console.WriteLine("示教运动必须在机器人手动模式下/Jogging must be in manual mode");
                     // Leaving through return still runs the finally block and disconnects.

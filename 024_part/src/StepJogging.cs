@@ -1,4 +1,5 @@
 using Lanvilia.IR;
+using Types = Lanvilia.IR.Types;
 
 /// <summary>
 /// 操作示例：单步示教运动
@@ -32,7 +33,7 @@ public class StepJogging
                 Console.WriteLine($"当前机器人模式/Current robot mode: {userOpMode}");
 
                 // 检查机器人操作模式
-                if (userOpMode != Types.UserOpMode.MANUAL_T1 && userOpMode != Types.UserOpMode.MANUAL_T2)
+                if (userOpMode != Types.UserOpMode.LIMIT_MANUAL && userOpMode != Types.UserOpMode.UNLIMITED_MANUAL)
                 {
                     Console.WriteLine("示教运动必须在机器人手动模式下/Jogging must be in manual mode");
                     return StatusCode.OtherReason;
@@ -47,7 +48,7 @@ public class StepJogging
             // 执行单步示教运动
             int axisNumber = 1;  // 轴1
             // Incremental mode moves one fixed step per call instead of running until Stop.
-            var moveMode = Types.MoveMode.INCREMENTALMOVE;  // 按轴增量模式
+            var moveMode = Types.MoveMode.Stepping;  // 按轴增量模式
             // Step length and step angle are both passed; the controller applies whichever suits
             // the axis or frame being jogged.
             double stepLength = 5.0;  // 步长5单位

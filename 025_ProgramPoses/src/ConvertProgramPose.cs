@@ -35,7 +35,7 @@ public class ConvertProgramPose
             }
 
             // 转换位姿点坐标系 / Convert pose type
-            var (convertedPose, convertResult) = arm.ProgramPoses.ConvertPose(pose, PoseType.PCoord);
+            var (convertedPose, convertResult) = arm.ProgramPoses.ConvertPose(pose, PoseType.Cart);
             if (convertResult == StatusCode.OK) 
             {
                 Console.WriteLine("转换程序位姿点成功/Convert Program Pose Success");

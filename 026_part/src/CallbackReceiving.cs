@@ -36,8 +36,8 @@ public class CallbackReceiving
             // 订阅机器人状态
             IR.Types.RobotTopicType[] robotTypes = new[]
             {
-                IR.Types.RobotTopicType.JointPos,
-                IR.Types.RobotTopicType.Speed
+                IR.Types.RobotTopicType.TopicCurrentJoint,
+                IR.Types.RobotTopicType.TopicVelocity
             };
             subPub.SubscribeStatus(robotTypes, 100).Wait();
             Console.WriteLine("机器人状态订阅成功/Robot Status Subscription Successful");
@@ -50,8 +50,8 @@ public class CallbackReceiving
             // 订阅IO
             (IR.Types.IOTopicType type, int index)[] ioPairs = new[]
             {
-                (IR.Types.IOTopicType.IndustryDI, 0),
-                (IR.Types.IOTopicType.IndustryDO, 1)
+                (IR.Types.IOTopicType.DI, 0),
+                (IR.Types.IOTopicType.DO, 1)
             };
             subPub.SubscribeIO(ioPairs, 100).Wait();
             Console.WriteLine("IO订阅成功/IO Subscription Successful");

@@ -39,7 +39,7 @@ public class OfflineTrajectory
             if (modeStatus == StatusCode.OK)
             {
                 Console.WriteLine($"当前机器人模式/Current robot mode: {opMode}");
-                if (opMode != UserOpMode.Automatic)
+                if (opMode != UserOpMode.AUTO)
                 {
                     Console.WriteLine("离线轨迹执行必须在机器人自动模式下/Offline trajectory execution must be in automatic mode");
                     return StatusCode.OtherReason;
@@ -55,7 +55,7 @@ public class OfflineTrajectory
             
             // The local file path is resolved next to this source file, while the conversion below
             // refers to the uploaded file by bare name, so both must stay "test.csv".
-            var uploadStatus = robotArm.FileManager.Upload(filePath, FileType.Graph, true);
+            var uploadStatus = robotArm.FileManager.Upload(filePath, FileType.TmpFile, true);
             if (uploadStatus != StatusCode.OK)
             {
                 Console.WriteLine("上传文件失败/Upload file failed: " + uploadStatus.GetDescription());
@@ -102,11 +102,11 @@ public class OfflineTrajectory
                     // Finished nor Error, and the flow still continues.
                     break;
                 }
-            } while (state != TransformState.Finished && state != TransformState.Error);
+            } while (state != TransformState.TRANSFORM_SUCCESS && state != TransformState.TRANSFORM_FAILED);
 
             // Only Error is treated as failure here. A timed-out, unfinished conversion goes on to
             // the final check, which just prints the state.
-            if (state == TransformState.Error)
+            if (state == TransformState.TRANSFORM_FAILED)
             {
                 Console.WriteLine("CSV转换失败/CSV conversion failed");
                 return StatusCode.OtherReason;
@@ -123,7 +123,7 @@ public class OfflineTrajectory
             Console.WriteLine($"最终转换状态/Final transform state: {finalState}");
 
             // 5. 设置轨迹文件
-            statusCode = robotArm.Trajectory.SetOffLineTrajectoryFile("test_torque.trajectory");
+            statusCode = robotArm.Trajectory.SetOffLineTrajectoryFile(trajFileName);
             if (statusCode != StatusCode.OK)
             {
                 Console.WriteLine("设置轨迹文件失败/Set trajectory file failed: " + statusCode.GetDescription());
@@ -168,7 +168,7 @@ public class OfflineTrajectory
 
                 // Execution needs the arm idle with servos on. Any other combination is polled
                 // again after 2 s.
-                if (robotState == RobotState.Idle && servoState == ServoState.On)
+                if (robotState == RobotState.ROBOT_IDLE && servoState == ServoState.SERVO_IDLE)
                 {
                     Console.WriteLine("机器人和伺服器已空闲/Robot and servo are idle");
                     break;

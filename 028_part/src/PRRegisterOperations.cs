@@ -36,7 +36,7 @@ public class PRRegisterOperations
                 Comment = "Test",
                 PoseRegisterData = new PoseRegisterData()
                 {
-                    Pt = PoseType.JointMoveType,
+                    Pt = PoseType.Joint,
                     Joint = new Joint() { J1 = 6.6, J2 = 6.6, J3 = 6.6, J4 = 6.6, J5 = 6.6, J6 = 6.6 },
                     CartData = null
                 }

@@ -1,5 +1,5 @@
 using Lanvilia.IR;
-using static Lanvilia.IR.Types;
+using Lanvilia.IR.Types;
 using System;
 
 public class ReadSignal
@@ -25,7 +25,7 @@ public class ReadSignal
         try
         {
             // 读取DI[1]信号/Read DI[1] signal
-            SignalType signalType = SignalType.General_DigitalInput;
+            SignalType signalType = SignalType.DI;
             int signalIndex = 1;
 
             var (value, result) = arm.Signals.Read(signalType, signalIndex);

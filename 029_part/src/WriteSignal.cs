@@ -1,5 +1,5 @@
 using Lanvilia.IR;
-using static Lanvilia.IR.Types;
+using Lanvilia.IR.Types;
 using System;
 
 public class WriteSignal
@@ -25,7 +25,7 @@ public class WriteSignal
         try
         {
             // 设置DO[1]信号为ON/Set DO[1] signal to ON
-            SignalType signalType = SignalType.General_DigitalOutput;
+            SignalType signalType = SignalType.DO;
             int signalIndex = 1;
             int value = 1;
 

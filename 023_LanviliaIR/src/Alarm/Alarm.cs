@@ -1,5 +1,3 @@
-using Lanvilia.IR.Request;
-using Lanvilia.IR.Setting;
 using Lanvilia.IR.Types;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

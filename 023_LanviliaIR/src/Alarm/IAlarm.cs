@@ -9,8 +9,8 @@ namespace Lanvilia.IR.Alarm
     /// </summary>
     public interface IAlarm
     {
-        (string, StatusCode) GetTopAlarm();
-        (List<string>, StatusCode) GetAllActiveAlarms(LanguageType language = LanguageType.Chinese);
+        (string data, StatusCode code) GetTopAlarm();
+        (List<string> data, StatusCode code) GetAllActiveAlarms(LanguageType language = LanguageType.Chinese);
         /// <summary>
         /// This clears all active alarms at once, because the alarm service exposes only the
         /// reset-all method.

@@ -20,7 +20,7 @@ namespace Lanvilia.IR.Motion
         StatusCode MoveLine(MotionPose pose, double vel = 1.0, double acc = 1);
         StatusCode MoveCircle(MotionPose pose1, MotionPose pose2, double vel = 100.0, double acc = 1.0);
         (MotionPose, StatusCode) GetCurrentPose(PoseType pt, int ufIndex = 0, int tfIndex = 0);
-        (MotionPose, StatusCode) ConvertJointToCart(MotionPose pose, int ufIndex = 0, int tfIndex = 0);
+        (MotionPose Pose, StatusCode status) ConvertJointToCart(MotionPose pose, int ufIndex = 0, int tfIndex = 0);
         (MotionPose, StatusCode) ConvertCartToJoint(MotionPose pose, int ufIndex = 0, int tfIndex = 0);
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace Lanvilia.IR.Motion
         /// 获取拖动设置，注意只能获取Plumper4-20，Xmate3-20和Xmate3-Pro20的一些权限
         /// </summary>
         /// <returns></returns>
-        (DragStatus, StatusCode) GetDragSet();
+        (DragStatus Value, StatusCode StatusCode) GetDragSet();
 
         /// <summary>
         /// 设置拖动设置，注意只能设置Plumper4-20，Xmate3-20和Xmate3-Pro20的一些权限
@@ -79,7 +79,7 @@ namespace Lanvilia.IR.Motion
         /// Dragging can be enabled only on models whose drag settings allow it.
         /// </summary>
         StatusCode EnableDrag(bool dragState);
-        (List<List<double>>, StatusCode) GetUserSoftLimit();
+        (List<List<double>> Value, StatusCode StatusCode) GetUserSoftLimit();
 
     }
 
@@ -88,7 +88,7 @@ namespace Lanvilia.IR.Motion
     /// </summary>
     public interface IPayload
     {
-        (PayloadInfo, StatusCode) GetPayloadById(int index);
+        (PayloadInfo Value, StatusCode StatusCode) GetPayloadById(int index);
         (int, StatusCode) GetCurrentPayload();
         StatusCode SetCurrentPayload(int index);
         (Dictionary<int, string>, StatusCode) GetAllPayloadInfo();

@@ -55,7 +55,7 @@ namespace Lanvilia.IR.Motion
                     {
                         pose = new Pose() { data = new List<double>() { pose.CartData.Position.X, pose.CartData.Position.Y, pose.CartData.Position.Z,
                                                                         pose.CartData.Position.C, pose.CartData.Position.B, pose.CartData.Position.A} },
-                        posture = new Posture()
+                        posture = new ConvertCartToJointReq.Posture()
                         {
                             turn_cycle = new TurnCycle()
                             {
@@ -87,7 +87,7 @@ namespace Lanvilia.IR.Motion
 
                 var jpose = new MotionPose();
 
-                GenerateMotionPoseByWeb(jpose, webResult, PoseType.Joint);
+                jpose.GenerateMotionPoseByWeb(webResult, PoseType.Joint);
                 // The joint pose returned by the controller carries no Cartesian part, so the
                 // caller's CartData is copied onto it and the result holds both representations.
                 jpose.CartData = pose.CartData;

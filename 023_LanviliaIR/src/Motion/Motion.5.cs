@@ -112,7 +112,7 @@ namespace Lanvilia.IR.Motion
                 Data2 data2 = new Data2() { DH_Info = dhInfos };
                 // data1 is always sent as 1, whatever the list holds.
                 Data1 data1 = new Data1() { data = 1 };
-                Param json = new Param(data1, data2);
+                Types.DH.Param json = new Types.DH.Param(data1, data2);
                 var input = new { json.data1, json.data2 };
                 var jsonBodyIn = JsonConvert.SerializeObject(input);
                 request.AddParameter("application/json", jsonBodyIn, ParameterType.RequestBody);

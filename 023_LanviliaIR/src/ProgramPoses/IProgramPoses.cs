@@ -15,7 +15,7 @@ namespace Lanvilia.IR.ProgramPoses
 		/// <param name="programName"></param>
 		/// <param name="index"></param>
 		/// <param name="ft"></param>
-		(ProgramPose,StatusCode) Read(string programName, int index,FileType ft = FileType.UserProgram);
+		(ProgramPose pose, StatusCode sc) Read(string programName, int index,FileType ft = FileType.UserProgram);
 
 		/// <summary>
 		/// 读取位姿
@@ -56,6 +56,6 @@ namespace Lanvilia.IR.ProgramPoses
 		/// </summary>
 		/// <param name="pose"></param>
 		/// <param name="toType"></param>
-		(ProgramPose,StatusCode) ConvertPose(ProgramPose pose, PoseType toType);
+		(ProgramPose newpose, StatusCode sc) ConvertPose(ProgramPose pose, PoseType toType);
 	}
 }

@@ -13,7 +13,7 @@ namespace Lanvilia.IR.Registers
 		/// 读取机器人实数寄存器
 		/// </summary>
 		/// <param name="index"></param>
-		(double,StatusCode) Read_R(int index);
+		(double value, StatusCode code) Read_R(int index);
 
 		/// <summary>
 		/// 写机器人实数寄存器
@@ -133,7 +133,7 @@ namespace Lanvilia.IR.Registers
 		/// 读机器人Modbus整数保持寄存器
 		/// </summary>
 		/// <param name="index"></param>
-		(int, StatusCode) Read_MH(int index);
+		(int value, StatusCode code) Read_MH(int index);
 
 		/// <summary>
 		/// 写机器人Modbus整数保持寄存器
@@ -146,7 +146,7 @@ namespace Lanvilia.IR.Registers
 		/// 读机器人Modbus整数输入寄存器
 		/// </summary>
 		/// <param name="index"></param>
-		(int, StatusCode) Read_MI(int index);
+		(int value, StatusCode code) Read_MI(int index);
 
 		/// <summary>
 		/// 写机器人Modbus整数输入寄存器

@@ -1,4 +1,3 @@
-using Lanvilia.IR.Exception;
 using Lanvilia.IR.Types;
 using Newtonsoft.Json;
 using System;

@@ -1,21 +1,64 @@
 namespace Lanvilia.IR.Types
 {
-    public enum IOTopicType
-    {
-        BinaryDigital,
-        BinaryOutput,
-        GroupIn,
-        GroupOut,
-        RobotToolIO,
-        UserTooIO,
-        UserAnalogInput,
-        UserAnalogOutput,
-        RobotDigital,
-        UserDigital,
-        UserAnalogTool,
-        Analog,
-        StandardAnalogOutput
-    }
+	/// <summary>
+	/// Use this with SubscribeIO. Its member order differs from IOType, so the numeric values of
+	/// the two enums are not interchangeable.
+	/// </summary>
+	public enum IOTopicType
+	{
+		/// <summary>
+		/// 数字输入
+		/// </summary>
+		DI,
+		/// <summary>
+		/// 数字输出
+		/// </summary>
+		DO,
+		/// <summary>
+		/// 组输入
+		/// </summary>
+		GI,
+		/// <summary>
+		///组输出
+		/// </summary>
+		GO,
+		/// <summary>
+		/// 机器人输入
+		/// </summary>
+		RI,
+		/// <summary>
+		/// 机器人输出
+		/// </summary>
+		RO,
+		/// <summary>
+		/// 允许用户定义的数字输入
+		/// </summary>
+		UI,
+		/// <summary>
+		/// 允许用户定义的数字输出
+		/// </summary>
+		UO,
+		/// <summary>
+		/// 工具数字输入
+		/// </summary>
+		TDI,
+		/// <summary>
+		/// 工具数字输出
+		/// </summary>
+		TDO,
+		/// <summary>
+		/// 工具模拟输入
+		/// </summary>
+		TAI,
+		/// <summary>
+		/// 模拟输入
+		/// </summary>
+		AI,
+		/// <summary>
+		/// 模拟输出
+		/// </summary>
+		AO
+	}
 
     public static class IOTopicTypeExtensions
     {

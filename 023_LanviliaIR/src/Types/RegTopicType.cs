@@ -1,13 +1,5 @@
 namespace Lanvilia.IR.Types
 {
-    public enum RegTopicType
-    {
-        R,
-        MR,
-        SR,
-        PR
-    }
-
     public static class RegTopicTypeExtensions
     {
         /// <summary>

@@ -1,21 +1,5 @@
 namespace Lanvilia.IR.Types
 {
-    public enum RobotTopicType
-    {
-        Joints,
-        TcpCartesian,
-        CoordinateSystem,
-        ToolCoordinateSystem,
-        GlobalVelRatio,
-        RobotMode,
-        RobotRunState,
-        RobotControllerState,
-        RobotBrakeState,
-        RobotServoReady,
-        OffLineTrajStatus,
-        UserOpMode
-    }
-
     public static class RobotTopicTypeExtensions
     {
         /// <summary>

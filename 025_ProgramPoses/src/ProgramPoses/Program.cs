@@ -54,7 +54,7 @@ class Program
         string destName = "test_prog";
         // The examples all work on "test_prog", so the menu is shown only after the upload
         // succeeds. destName must match the name the uploaded file gets on the controller.
-        sc = arm.FileManager.Upload(path, FileType.LocalUserProg, true);
+        sc = arm.FileManager.Upload(path, FileType.UserProgram, true);
         if (sc == StatusCode.OK)
             Console.WriteLine($"用户程序文件上传成功/User Program File Upload Success: {destName}");
         else
@@ -125,7 +125,7 @@ class Program
                     Console.WriteLine("未知输入，程序退出/Unknown input. Program exiting.");
                     // Only an unknown numeric option runs this cleanup: it deletes the uploaded
                     // program and then disconnects.
-                    sc = arm.FileManager.Delete(destName, FileType.LocalUserProg);
+                    sc = arm.FileManager.Delete(destName, FileType.UserProgram);
                     if (sc == StatusCode.OK)
                         Console.WriteLine($"用户程序文件删除成功/User Program File Delete Success: {destName}");
                     else
