@@ -1,0 +1,35 @@
+// Part of the controller stand-in (see Controller.cs): the robot's state, kept in memory.
+namespace StandIn;
+
+public class Robot
+{
+    // Enum values as the SDK reads them (Types/IMTypes.cs, Types/CtrlState.cs).
+    public const int RobotIdle = 0, RobotRunning = 1;
+    public const int CtrlEngaged = 1, CtrlEstop = 2;
+    public const int ServoReady = 1, ServoRunning = 2, ServoDisabled = 3;
+    public const int ModeAuto = 1, ModeLimitManual = 2, ModeUnlimitedManual = 3;
+
+    public string Model = "IRC5P-C";
+    public string Version = "1.5.0";
+    public int RobotState = RobotIdle;
+    public int CtrlState = CtrlEngaged;
+    public int ServoState = ServoReady;
+    public int UserOpMode = ModeAuto;
+    public int SoftOpMode = ModeAuto;
+    public bool LedOn = true;
+    public DateTime LastHeartbeat;
+
+    /// <summary>Active (unreset) alarm codes, oldest first.</summary>
+    public readonly List<long> Alarms = new();
+
+    public void Raise(long code)
+    {
+        if (!Alarms.Contains(code)) Alarms.Add(code);
+    }
+}
+
+/// <summary>A rejected call: the controller replies with this error code and raises it as an alarm.</summary>
+public class RpcError(long code) : Exception($"controller error {code:X}")
+{
+    public long Code { get; } = code;
+}
