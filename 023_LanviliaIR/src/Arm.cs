@@ -133,14 +133,14 @@ public class Arm : IDisposable
 				// 等待代理服务启动完成，最多等待3次，每次等待1秒
 				bool isProxyServiceRunning = false;
 				// Polls the proxy up to 3 times. Each round is a 100 ms connect probe and then a 1
-				// s sleep, so it gives up after about 3.3 s. Only a completed connect within 100
-				// ms counts as running.
+				// s sleep, so it gives up after about 3.3 s. Only a connect that succeeds within
+				// 100 ms counts as running; a refused one means the proxy is not listening yet.
 				for (int i = 0; i < 3; i++)
 				{
 					using (var tcpClient = new TcpClient())
 					{
 						var result = tcpClient.BeginConnect("127.0.0.1", proxyPort, null, null);
-						isProxyServiceRunning = result.AsyncWaitHandle.WaitOne(100, true);
+						isProxyServiceRunning = result.AsyncWaitHandle.WaitOne(100, true) && tcpClient.Connected;
 					}
 
 					if (isProxyServiceRunning)
@@ -179,8 +179,8 @@ public class Arm : IDisposable
 
 	/// <summary>
 	/// Probes loopback ports from 20000 to 50000 in order and returns the first one where a connect
-	/// attempt has not completed within 100 ms. A port that accepts within that window is skipped,
-	/// and so is one whose probe throws SocketException. If every port in the range is skipped,
+	/// attempt has not succeeded within 100 ms (refused or unanswered). A port that accepts within
+	/// that window is skipped, and so is one whose probe throws SocketException. If every port in the range is skipped,
 	/// InvalidOperationException names the range.
 	/// </summary>
 	private int FindAvailablePort(int? portRangeStart = 20000, int? portRangeEnd = 50000)
@@ -192,7 +192,7 @@ public class Arm : IDisposable
 				using (var tcpClient = new TcpClient())
 				{
 					var result = tcpClient.BeginConnect("127.0.0.1", port, null, null);
-					var success = result.AsyncWaitHandle.WaitOne(100, true);
+					var success = result.AsyncWaitHandle.WaitOne(100, true) && tcpClient.Connected;
 					if (!success)
 					{
 						// 端口可用
