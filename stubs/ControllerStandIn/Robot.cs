@@ -19,6 +19,15 @@ public class Robot
     public bool LedOn = true;
     public DateTime LastHeartbeat;
 
+    /// <summary>R, MR, SR and PR registers by index, each as the JSON object it was written with.</summary>
+    public readonly Dictionary<string, Dictionary<int, Newtonsoft.Json.Linq.JObject>> Registers = new();
+    public readonly Dictionary<int, int> HoldingRegisters = new(), InputRegisters = new();
+
+    /// <summary>IO signals by type (SignalType names), bits 1 to 64; index 0 is unused.</summary>
+    public readonly Dictionary<string, int[]> Signals = new[] { "DI", "DO", "RI", "RO", "UI", "UO", "TDI", "TDO", "GI", "GO", "TAI" }
+        .ToDictionary(type => type, _ => new int[65]);
+    public static readonly string[] Outputs = { "DO", "RO", "UO", "TDO", "GO" };
+
     /// <summary>Active (unreset) alarm codes, oldest first.</summary>
     public readonly List<long> Alarms = new();
 

@@ -9,7 +9,15 @@ public static partial class Rpc
 {
     private static Robot R => Controller.Robot;
 
-    private static readonly Dictionary<string, Func<JObject, object>> Calls = new()
+    private static readonly Dictionary<string, Func<JObject, object>> Calls = new();
+
+    static Rpc()
+    {
+        AddControllerCalls();
+        AddRegisterCalls();
+    }
+
+    private static void AddControllerCalls() => Add(new()
     {
         ["rpc/controller/getRobotStatus"] = _ => Value(R.RobotState),
         ["rpc/controller/getCtrlStatus"] = _ => Value(R.CtrlState),
@@ -33,7 +41,12 @@ public static partial class Rpc
         ["rpc/controller/getUserOpMode"] = _ => Value(R.UserOpMode),
         ["rpc/controller/setUserOpMode"] = b => { R.UserOpMode = Mode(b); return null; },
         ["rpc/controller/PCSendHeartbeat"] = _ => { R.LastHeartbeat = DateTime.Now; return null; },
-    };
+    });
+
+    private static void Add(Dictionary<string, Func<JObject, object>> calls)
+    {
+        foreach (var call in calls) Calls.Add(call.Key, call.Value);
+    }
 
     public static object Call(string path, JObject body)
     {
