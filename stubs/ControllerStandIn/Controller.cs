@@ -49,6 +49,8 @@ public static class Controller
             {
                 RpcPort => Rpc.Call(path, request),
                 AlarmPort => AlarmService.Call(ctx.Request.Query, request),
+                ExtensionPort => Extensions.Manage(path),
+                ExtensionServicePort => Extensions.Serve(path, ctx.Request.Query),
                 _ => null,
             };
         }

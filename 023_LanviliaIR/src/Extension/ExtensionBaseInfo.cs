@@ -73,5 +73,10 @@ namespace Lanvilia.IR.Extension
             Entry = entry;
             Url = url;
         }
+
+        public override string ToString()
+        {
+            return $"{Name} {Version} ({Type}, {ScriptLang}, {Author}): {Description}";
+        }
     }
 }

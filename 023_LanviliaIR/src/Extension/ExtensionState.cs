@@ -20,5 +20,10 @@ namespace Lanvilia.IR.Extension
             ContainerId = containerId;
             Port = port;
         }
+
+        public override string ToString()
+        {
+            return $"Enabled={Enabled}, IsRunning={IsRunning}, ContainerId={ContainerId}, Port={Port}";
+        }
     }
 }
