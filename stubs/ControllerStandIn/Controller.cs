@@ -48,6 +48,7 @@ public static class Controller
             reply = ctx.Connection.LocalPort switch
             {
                 RpcPort => Rpc.Call(path, request),
+                FilePort => FileService.Call(path, request),
                 AlarmPort => AlarmService.Call(ctx.Request.Query, request),
                 ExtensionPort => Extensions.Manage(path),
                 ExtensionServicePort => Extensions.Serve(path, ctx.Request.Query),
@@ -57,6 +58,12 @@ public static class Controller
         if (reply == null)
         {
             ctx.Response.StatusCode = 404;
+            return;
+        }
+        if (reply is byte[] bytes)
+        {
+            ctx.Response.ContentType = "application/octet-stream";
+            await ctx.Response.Body.WriteAsync(bytes);
             return;
         }
         ctx.Response.ContentType = "application/json";

@@ -28,6 +28,9 @@ public class Robot
         .ToDictionary(type => type, _ => new int[65]);
     public static readonly string[] Outputs = { "DO", "RO", "UO", "TDO", "GO" };
 
+    /// <summary>Files of the file service by path, e.g. "robot_data/progs/plains/p.xml".</summary>
+    public readonly Dictionary<string, string> Files = new();
+
     /// <summary>Active (unreset) alarm codes, oldest first.</summary>
     public readonly List<long> Alarms = new();
 
