@@ -15,6 +15,7 @@ public static partial class Rpc
     {
         AddControllerCalls();
         AddRegisterCalls();
+        AddMotionCalls();
     }
 
     private static void AddControllerCalls() => Add(new()

@@ -1,0 +1,69 @@
+extern alias Poses;
+using Lanvilia.IR;
+using Lanvilia.IR.Types;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using Jobs = Poses;
+
+/// <summary>025_ProgramPoses: pose jobs on test_prog, uploaded first as the program does.</summary>
+public class ProgramPoseTests : StandInTest
+{
+    private static readonly string TestProgram = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../025_ProgramPoses/src/ProgramPoses/test_files/test_prog.xml"));
+    private readonly Arm arm = new(IP, false);
+
+    public ProgramPoseTests()
+    {
+        arm.ConnectSync();
+        Assert.Same(StatusCode.OK, arm.FileManager.Upload(TestProgram, FileType.UserProgram, true));
+    }
+
+    private JArray Poses => (JArray)JObject.Parse(Robot.Files["robot_data/progs/plains/test_prog.json"])["poses"];
+
+    [Fact]
+    public void ReadPrintsThePoseInDegrees()
+    {
+        var (status, output) = Run(() => Jobs::ReadProgramPose.Run(IP, false));
+        Assert.Same(StatusCode.OK, status);
+        Assert.Contains("Joint Data: [0, 0, 90.0002", output);
+    }
+
+    [Fact]
+    public void WriteReplacesThePoseThatIsReadBack()
+    {
+        Assert.Same(StatusCode.OK, Run(() => Jobs::WriteProgramPose.Run(IP, false)).Status);
+        string written = (string)Poses.Single(p => (int)p["id"] == 2)["name"];
+        Assert.NotEqual("P2", written);
+        Assert.Equal(written, arm.ProgramPoses.Read("test_prog", 2).pose.Name);
+    }
+
+    [Fact]
+    public void AddThenDeleteChangeTheListedPoses()
+    {
+        Assert.Same(StatusCode.OK, Run(() => Jobs::AddProgramPose.Run(IP, false)).Status);
+        Assert.Contains("Number of poses: 3", Run(() => Jobs::ReadAllProgramPoses.Run(IP, false)).Output);
+        Assert.Same(StatusCode.PoseIndexDuplicated, Run(() => Jobs::AddProgramPose.Run(IP, false)).Status);
+        Assert.Same(StatusCode.OK, Run(() => Jobs::DeleteProgramPose.Run(IP, false)).Status);
+        Assert.Contains("Number of poses: 2", Run(() => Jobs::ReadAllProgramPoses.Run(IP, false)).Output);
+        Assert.Same(StatusCode.ProgramPoseNotFound, Run(() => Jobs::DeleteProgramPose.Run(IP, false)).Status);
+    }
+
+    [Fact]
+    public void ConvertGivesTheCartesianFormAndBack()
+    {
+        var (status, output) = Run(() => Jobs::ConvertProgramPose.Run(IP, false));
+        Assert.Same(StatusCode.OK, status);
+        Assert.Contains("Position Data: [0, 0, 900.002", output);
+        var (cart, _) = arm.ProgramPoses.ConvertPose(arm.ProgramPoses.Read("test_prog", 1).pose, PoseType.Cart);
+        var (joint, back) = arm.ProgramPoses.ConvertPose(cart, PoseType.Joint);
+        Assert.Same(StatusCode.OK, back);
+        Assert.Equal(90.0002, joint.PoseData.Joint.J3, 4);
+    }
+
+    [Fact]
+    public void IndexesNotThereAreRefused()
+    {
+        Assert.Same(StatusCode.IndexOutOfRange, arm.ProgramPoses.Read("test_prog", 9).sc);
+        Assert.Same(StatusCode.IndexOutOfRange, arm.ProgramPoses.Read("test_prog", 0).sc);
+        Assert.Same(StatusCode.ProgramNotFound, arm.ProgramPoses.Read("nothing", 1).sc);
+    }
+}
