@@ -31,6 +31,17 @@ public class Robot
     /// <summary>Files of the file service by path, e.g. "robot_data/progs/plains/p.xml".</summary>
     public readonly Dictionary<string, string> Files = new();
 
+    /// <summary>Programs the interpreter runs, each in its own thread.</summary>
+    public readonly List<Program> Programs = new();
+    public class Program
+    {
+        public string Name, State;
+        public int Thread;
+    }
+
+    /// <summary>The BAS script lines last given to the interpreter.</summary>
+    public readonly List<string> ScriptLines = new();
+
     /// <summary>Active (unreset) alarm codes, oldest first.</summary>
     public readonly List<long> Alarms = new();
 

@@ -16,6 +16,7 @@ public static partial class Rpc
         AddControllerCalls();
         AddRegisterCalls();
         AddMotionCalls();
+        AddInterpreterCalls();
     }
 
     private static void AddControllerCalls() => Add(new()
