@@ -26,9 +26,9 @@ public class ExecutionTests : StandInTest
     public void ExecuteBasScriptSendsTheBuiltLines()
     {
         Assert.Same(StatusCode.OK, Run(() => Jobs::ExecuteBasScript.Run(IP, false)).Status);
-        Assert.Equal(new[] { "test_bas", "IF R[1] == 0" }, Robot.ScriptLines.Take(2));
-        Assert.Contains("  ASSIGN R[1] = 99", Robot.ScriptLines);
-        Assert.Equal(new[] { "END_IF", "RETURN", "END" }, Robot.ScriptLines.TakeLast(3));
+        Assert.Equal(new[] { "test_bas", "SUB main", "  IF R[1] = 0" }, Robot.ScriptLines.Take(3));
+        Assert.Contains("    ASSIGN R[1] = 99", Robot.ScriptLines);
+        Assert.Equal(new[] { "  ENDIF", "RETURN", "END" }, Robot.ScriptLines.TakeLast(3));
     }
 
     [Fact]
