@@ -24,6 +24,7 @@ public static partial class FileService
         if (path == "filetransfertool/download")
             return TypeDirectories.TryGetValue((string)body["type"] ?? "", out var directory)
                 && Files.TryGetValue($"{directory}/{body["file"]}", out var content) ? Encoding.UTF8.GetBytes(content) : null;
+        if (path == "uf_tf") return FrameCalculation.Call(body);
         if (path != "") return null;
 
         string file = Normalize((string)body["param"]);

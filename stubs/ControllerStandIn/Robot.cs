@@ -28,6 +28,9 @@ public class Robot
         .ToDictionary(type => type, _ => new int[65]);
     public static readonly string[] Outputs = { "DO", "RO", "UO", "TDO", "GO" };
 
+    /// <summary>User and tool frames by id, each as the JSON object it was written with.</summary>
+    public readonly Dictionary<int, Newtonsoft.Json.Linq.JObject> UserFrames = new(), ToolFrames = new();
+
     /// <summary>Files of the file service by path, e.g. "robot_data/progs/plains/p.xml".</summary>
     public readonly Dictionary<string, string> Files = new();
 

@@ -17,6 +17,7 @@ public static partial class Rpc
         AddRegisterCalls();
         AddMotionCalls();
         AddInterpreterCalls();
+        AddCoordinateCalls();
     }
 
     private static void AddControllerCalls() => Add(new()
