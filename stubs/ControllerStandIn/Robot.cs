@@ -19,6 +19,11 @@ public class Robot
     public bool LedOn = true;
     public DateTime LastHeartbeat;
 
+    /// <summary>Current joint pose, J1 to J9 in degrees.</summary>
+    public double[] Joints = { 0, 0, 90, 0, 90, 0, 0, 0, 0 };
+    public double[] JointStep = Enumerable.Repeat(1.0, 9).ToArray();
+    public double CartesianStep = 1, OrientationStep = 1;
+
     /// <summary>R, MR, SR and PR registers by index, each as the JSON object it was written with.</summary>
     public readonly Dictionary<string, Dictionary<int, Newtonsoft.Json.Linq.JObject>> Registers = new();
     public readonly Dictionary<int, int> HoldingRegisters = new(), InputRegisters = new();

@@ -20,6 +20,25 @@ public static partial class Rpc
         Calls["rpc/motion_control/axis_group/convertCartToJoint"] = b => Value(ToJoint(Doubles(b["data2"]["pose_and_posture"]["pose"]["data"], 6)));
         // {"data1": {"data": [1, tf, uf]}, "data2": {"data": [9 joints]}}
         Calls["rpc/motion_control/axis_group/convertJointToCart"] = b => new { pose = new { data = ToCart(Doubles(b["data2"]["data"], 6)) }, posture = Posture };
+
+        // Jogging, in a manual mode only. {"data1": {"data": 1}, "data2": {"data": [9 directions]}}:
+        // 0 holds an axis, 1 moves it forward, 2 backward; a step moves by the joint step, each
+        // continuous request (sent every 50 ms) by a tenth of a degree.
+        Calls["rpc/motion_control/axis_group/doContinuousManualMove"] = b => Jog(b, Enumerable.Repeat(0.1, 9).ToArray());
+        Calls["rpc/motion_control/axis_group/doStepManualMove"] = b => Jog(b, R.JointStep);
+        Calls["rpc/motion_control/axis_group/setJointManualStep"] = b => { R.JointStep = Doubles(b["data2"]["data"], 9).ToArray(); return null; };
+        Calls["rpc/motion_control/axis_group/setCartesianManualStep"] = b => { R.CartesianStep = (double)b["data2"]["data"]; return null; };
+        Calls["rpc/motion_control/axis_group/setOrientationManualStep"] = b => { R.OrientationStep = (double)b["data2"]["data"]; return null; };
+    }
+
+    private static object Jog(JObject body, double[] step)
+    {
+        if (R.UserOpMode != Robot.ModeLimitManual && R.UserOpMode != Robot.ModeUnlimitedManual) throw new RpcError(AlarmService.WrongMode);
+        NotInEstop();
+        var directions = body["data2"]["data"].ToObject<int[]>();
+        for (int axis = 0; axis < 9 && axis < directions.Length; axis++)
+            R.Joints[axis] += directions[axis] switch { 1 => step[axis], 2 => -step[axis], _ => 0 };
+        return null;
     }
 
     private static List<double> Doubles(JToken values, int count)
