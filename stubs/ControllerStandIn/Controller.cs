@@ -48,7 +48,7 @@ public static class Controller
             reply = ctx.Connection.LocalPort switch
             {
                 RpcPort => Rpc.Call(path, request),
-                FilePort => FileService.Call(path, request),
+                FilePort => FileService.Call(path, ctx.Request.Query, request),
                 AlarmPort => AlarmService.Call(ctx.Request.Query, request),
                 ExtensionPort => Extensions.Manage(path),
                 ExtensionServicePort => Extensions.Serve(path, ctx.Request.Query),

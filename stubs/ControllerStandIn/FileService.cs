@@ -2,6 +2,7 @@
 // {"cmd": ..., "param": "<path>", ...}; files are kept in memory by their path under robot_data/.
 using System.Text;
 using System.Text.RegularExpressions;
+using Microsoft.AspNetCore.Http;
 using Newtonsoft.Json.Linq;
 
 namespace StandIn;
@@ -19,8 +20,9 @@ public static partial class FileService
         ["TrajectoryCsv"] = "robot_data/progs/robot_tmp",
     };
 
-    public static object Call(string path, JObject body)
+    public static object Call(string path, IQueryCollection query, JObject body)
     {
+        if (path.StartsWith("lanvilia_sdk/")) return Trajectories.Web(path, query);
         if (path == "filetransfertool/download")
             return TypeDirectories.TryGetValue((string)body["type"] ?? "", out var directory)
                 && Files.TryGetValue($"{directory}/{body["file"]}", out var content) ? Encoding.UTF8.GetBytes(content) : null;

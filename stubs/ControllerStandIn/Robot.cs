@@ -24,6 +24,10 @@ public class Robot
     public double[] JointStep = Enumerable.Repeat(1.0, 9).ToArray();
     public double CartesianStep = 1, OrientationStep = 1;
 
+    /// <summary>The offline trajectory set to run, its points in joint degrees.</summary>
+    public List<double[]> Trajectory;
+    public bool TrajectoryPrepared;
+
     /// <summary>R, MR, SR and PR registers by index, each as the JSON object it was written with.</summary>
     public readonly Dictionary<string, Dictionary<int, Newtonsoft.Json.Linq.JObject>> Registers = new();
     public readonly Dictionary<int, int> HoldingRegisters = new(), InputRegisters = new();

@@ -18,6 +18,7 @@ public static partial class Rpc
         AddMotionCalls();
         AddInterpreterCalls();
         AddCoordinateCalls();
+        Trajectories.AddCalls(Calls);
     }
 
     private static void AddControllerCalls() => Add(new()
