@@ -39,6 +39,11 @@ public static class Controller
 
     private static async Task Dispatch(HttpContext ctx)
     {
+        if (ctx.Connection.LocalPort == RpcPort && ctx.Request.Path == "/ws" && ctx.WebSockets.IsWebSocketRequest)
+        {
+            await Subscriptions.Serve(ctx);
+            return;
+        }
         string body = await new StreamReader(ctx.Request.Body).ReadToEndAsync();
         JObject request = string.IsNullOrWhiteSpace(body) ? new JObject() : JObject.Parse(body);
         string path = ctx.Request.Path.Value.TrimStart('/');

@@ -24,12 +24,17 @@ public class Robot
     public double[] JointStep = Enumerable.Repeat(1.0, 9).ToArray();
     public double CartesianStep = 1, OrientationStep = 1;
 
+    /// <summary>Global velocity and acceleration ratios (%), and the current user and tool frame ids.</summary>
+    public double VelRatio = 100, AccRatio = 100;
+    public int UserFrameId, ToolFrameId;
+
     /// <summary>The offline trajectory set to run, its points in joint degrees.</summary>
     public List<double[]> Trajectory;
     public bool TrajectoryPrepared;
 
     /// <summary>R, MR, SR and PR registers by index, each as the JSON object it was written with.</summary>
-    public readonly Dictionary<string, Dictionary<int, Newtonsoft.Json.Linq.JObject>> Registers = new();
+    public readonly Dictionary<string, Dictionary<int, Newtonsoft.Json.Linq.JObject>> Registers =
+        new[] { "r", "mr", "sr", "pr" }.ToDictionary(type => type, _ => new Dictionary<int, Newtonsoft.Json.Linq.JObject>());
     public readonly Dictionary<int, int> HoldingRegisters = new(), InputRegisters = new();
 
     /// <summary>IO signals by type (SignalType names), bits 1 to 64; index 0 is unused.</summary>

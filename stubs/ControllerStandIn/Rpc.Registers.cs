@@ -10,7 +10,7 @@ public static partial class Rpc
     {
         foreach (string type in new[] { "r", "mr", "sr" })
         {
-            var registers = R.Registers[type] = new();
+            var registers = R.Registers[type];
             // Body {"iArg": {"index", "name", "comment", "value"}}; a read answers {"value", ...}.
             Calls[$"rpc/reg_manager/{type}/getReg"] = b => Held(registers, Index(b["iArg"]["index"]));
             Calls[$"rpc/reg_manager/{type}/addReg"] = b => Store(registers, (JObject)b["iArg"], (int)b["iArg"]["index"], adding: true);
@@ -18,7 +18,7 @@ public static partial class Rpc
             Calls[$"rpc/reg_manager/{type}/deleteReg"] = b => registers.Remove(Index(b["iArg"]["index"])) ? null : throw new RpcError(AlarmService.NotFound);
         }
         // A pose register travels as {"data": {"id", "name", "comment", "pos_type", "pos", "posture"}}.
-        var poses = R.Registers["pr"] = new();
+        var poses = R.Registers["pr"];
         Calls["rpc/reg_manager/pr/getReg"] = b => Held(poses, Index(b["iArg"]["index"]));
         Calls["rpc/reg_manager/pr/addReg"] = b => Store(poses, (JObject)b["data"], (int)b["data"]["id"], adding: true);
         Calls["rpc/reg_manager/pr/updateReg"] = b => Store(poses, (JObject)b["data"], (int)b["data"]["id"], adding: false);
