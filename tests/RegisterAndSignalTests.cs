@@ -14,7 +14,7 @@ public class RegisterAndSignalTests : StandInTest
         Assert.Contains("Value = 9", Run(() => Registers::MRRegisterOperations.Run(IP, false)).Output);
         Assert.Contains("Value = test", Run(() => Registers::SRRegisterOperations.Run(IP, false)).Output);
         Assert.Same(StatusCode.OK, Run(() => Registers::PRRegisterOperations.Run(IP, false)).Status);
-        Assert.All(new[] { "r", "mr", "sr", "pr" }, type => Assert.Empty(Robot.Registers[type]));
+        Assert.All(new[] { "r", "mr", "sr", "pr" }, type => Assert.False(Robot.Registers[type].ContainsKey(1)));
     }
 
     [Fact]

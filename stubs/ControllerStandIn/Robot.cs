@@ -19,8 +19,35 @@ public class Robot
     public bool LedOn = true;
     public DateTime LastHeartbeat;
 
-    /// <summary>Current joint pose, J1 to J9 in degrees.</summary>
-    public double[] Joints = { 0, 0, 90, 0, 90, 0, 0, 0, 0 };
+    /// <summary>Current joint pose, J1 to J9 in degrees; at J3 = 0 axis three is horizontal.</summary>
+    public double[] Joints = { 0, 0, 0, 0, 90, 0, 0, 0, 0 };
+    public readonly double[] SoftLimit = { 170, 120, 150, 180, 120, 360 };
+    public int CoordinateType;
+
+    /// <summary>DH table: seven links {"id", "param": {"data": [d, a, alpha, offset]}}.</summary>
+    public Newtonsoft.Json.Linq.JArray DH = Newtonsoft.Json.Linq.JArray.FromObject(new[]
+    {
+        new[] { 400.0, 25, -90, 0 }, new[] { 0.0, 455, 0, -90 }, new[] { 0.0, 35, -90, 0 }, new[] { 420.0, 0, 90, 0 },
+        new[] { 0.0, 0, -90, 0 }, new[] { 80.0, 0, 0, 0 }, new[] { 0.0, 0, 0, 0 },
+    }.Select((link, i) => new { id = i + 1, param = new { data = link } }));
+
+    public Newtonsoft.Json.Linq.JObject DragSet = Newtonsoft.Json.Linq.JObject.FromObject(new
+    {
+        drag_damping = 50, is_continuous_drag = false,
+        drag_restriction_euler = new { data = Enumerable.Repeat(true, 6) }, drag_restriction_joint = new { data = Enumerable.Repeat(true, 9) },
+    });
+    /// <summary>Payloads by id, each as the JSON object it was written with; 0 is no payload.</summary>
+    public readonly Dictionary<int, Newtonsoft.Json.Linq.JObject> Payloads = new();
+    public int CurrentPayload;
+
+    /// <summary>The load the robot carries: weight (kg), mass centre (mm), inertia (kg·m²).</summary>
+    public readonly double[] MountedLoad = { 2.5, 0, 0, 60, 0.01, 0.01, 0.005 };
+    public int IdentifyState;
+    public DateTime IdentifyStarted;
+    public double[] IdentifyResult;
+
+    public bool DragEnabled, PositionControl;
+    public Newtonsoft.Json.Linq.JObject PositionControlParams;
     public double[] JointStep = Enumerable.Repeat(1.0, 9).ToArray();
     public double CartesianStep = 1, OrientationStep = 1;
 

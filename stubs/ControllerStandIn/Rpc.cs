@@ -18,6 +18,7 @@ public static partial class Rpc
         AddMotionCalls();
         AddInterpreterCalls();
         AddCoordinateCalls();
+        AddPayloadCalls();
         Trajectories.AddCalls(Calls);
     }
 
