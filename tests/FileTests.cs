@@ -28,11 +28,12 @@ public class FileTests : StandInTest
             "TmpFileOperations" => Jobs::TmpFileOperations.Run,
             _ => Jobs::TrajectoryProgramOperations.Run,
         };
-        File.Delete(Path.Combine(TestFiles, "download", downloaded));
+        string download = Path.Combine(TestFiles, "download", downloaded);
+        if (File.Exists(download)) File.Delete(download);
         var (status, output) = Run(() => run(IP, false));
         Assert.Same(StatusCode.OK, status);
         Assert.Contains("找到文件/Found File: " + uploaded, output);
-        Assert.Equal(File.ReadAllBytes(Path.Combine(TestFiles, uploaded)), File.ReadAllBytes(Path.Combine(TestFiles, "download", downloaded)));
+        Assert.Equal(File.ReadAllBytes(Path.Combine(TestFiles, uploaded)), File.ReadAllBytes(download));
         Assert.DoesNotContain(Robot.Files.Keys, f => f.EndsWith("/" + uploaded));
     }
 
