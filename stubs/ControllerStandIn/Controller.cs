@@ -48,6 +48,7 @@ public static class Controller
         JObject request = string.IsNullOrWhiteSpace(body) ? new JObject() : JObject.Parse(body);
         string path = ctx.Request.Path.Value.TrimStart('/');
         object reply;
+        string json = null;
         lock (Robot)
         {
             reply = ctx.Connection.LocalPort switch
@@ -59,6 +60,8 @@ public static class Controller
                 ExtensionServicePort => Extensions.Serve(path, ctx.Request.Query),
                 _ => null,
             };
+            // Serialised under the lock: a reply may hold the live state it was read from.
+            if (reply is not (null or byte[])) json = JToken.FromObject(reply).ToString(Newtonsoft.Json.Formatting.None);
         }
         if (reply == null)
         {
@@ -72,7 +75,7 @@ public static class Controller
             return;
         }
         ctx.Response.ContentType = "application/json";
-        await ctx.Response.WriteAsync(JToken.FromObject(reply).ToString(Newtonsoft.Json.Formatting.None));
+        await ctx.Response.WriteAsync(json);
     }
 
     /// <summary>The web services' envelope: {"statusCode": 1000, "param": {"result": ...}}.</summary>

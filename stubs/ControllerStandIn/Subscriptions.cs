@@ -51,8 +51,12 @@ public static class Subscriptions
         }
         closed.Cancel();
         await send.WaitAsync();
-        if (socket.State == WebSocketState.CloseReceived)
-            await socket.CloseAsync(WebSocketCloseStatus.NormalClosure, "closed", CancellationToken.None);
+        try
+        {
+            if (socket.State == WebSocketState.CloseReceived)
+                await socket.CloseAsync(WebSocketCloseStatus.NormalClosure, "closed", CancellationToken.None);
+        }
+        finally { send.Release(); }
     }
 
     /// <summary>What one subscription publishes: its id and a value for each path it names.</summary>
