@@ -14,16 +14,28 @@ public class BasicControlTests : StandInTest
         Robot.Version = "1.5.0";
     }
 
-    [Fact]
-    public void ConnectAndReadsPrintTheControllersValues()
+    [Theory]
+    [InlineData("Connect", "Connected: True")]
+    [InlineData("GetArmModelInfo", "\nModel: IRC5P-C")]
+    [InlineData("GetRobotState", "RobotState: ROBOT_IDLE")]
+    [InlineData("GetCtrlState", "CtrlState: CTRL_ENGAGED")]
+    [InlineData("GetServoState", "ServoState: SERVO_DISABLE")]
+    [InlineData("GetVersion", "Version: 1.5.0")]
+    public void ReadJobsPrintTheControllersValues(string job, string printed)
     {
         Robot.ServoState = StandIn.Robot.ServoDisabled;
-        Assert.Same(StatusCode.OK, Run(() => Jobs::Connect.Run(IP, false)).Status);
-        Assert.Contains("Robot Model: IRC5P-C", Run(() => Jobs::GetArmModelInfo.Run(IP, false)).Output);
-        Assert.Contains("ROBOT_IDLE", Run(() => Jobs::GetRobotState.Run(IP, false)).Output);
-        Assert.Contains("CTRL_ENGAGED", Run(() => Jobs::GetCtrlState.Run(IP, false)).Output);
-        Assert.Contains("SERVO_DISABLE", Run(() => Jobs::GetServoState.Run(IP, false)).Output);
-        Assert.Contains("Version: 1.5.0", Run(() => Jobs::GetVersion.Run(IP, false)).Output);
+        Func<string, bool, StatusCode> run = job switch
+        {
+            "Connect" => Jobs::Connect.Run,
+            "GetArmModelInfo" => Jobs::GetArmModelInfo.Run,
+            "GetRobotState" => Jobs::GetRobotState.Run,
+            "GetCtrlState" => Jobs::GetCtrlState.Run,
+            "GetServoState" => Jobs::GetServoState.Run,
+            _ => Jobs::GetVersion.Run,
+        };
+        var (status, output) = Run(() => run(IP, false));
+        Assert.Same(StatusCode.OK, status);
+        Assert.Contains(printed, output);
     }
 
     [Fact]

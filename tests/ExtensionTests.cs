@@ -8,9 +8,14 @@ using Jobs = Extensions;
 public class ExtensionTests : StandInTest
 {
     [Fact]
-    public void GetListAndGetShowTheExtension()
+    public void GetListListsTheExtensions()
     {
         Assert.Contains("Extension Service Count: 1", Run(() => Jobs::GetList.Run(IP, false)).Output);
+    }
+
+    [Fact]
+    public void GetShowsTheExtension()
+    {
         var (status, output) = Run(() => Jobs::Get.Run(IP, false));
         Assert.Same(StatusCode.OK, status);
         Assert.Contains("MathService 1.0.0", output);

@@ -26,32 +26,63 @@ public class MotionTests : StandInTest
     }
 
     [Fact]
-    public void MotionParametersAreSetAndReadBack()
+    public void GetMotionParametersPrintsTheRatiosAndFrames()
     {
-        Output(Jobs::SetMotionParameters.Run);
-        Assert.Equal((0.5, 0.8, 2, 1, 3), (Robot.VelRatio, Robot.AccRatio, Robot.ToolFrameId, Robot.UserFrameId, Robot.CoordinateType));
+        (Robot.VelRatio, Robot.ToolFrameId, Robot.CoordinateType) = (40, 3, 4);
         string output = Output(Jobs::GetMotionParameters.Run);
-        Assert.Contains("OVC: 0.5", output);
-        Assert.Contains("TCS: USER", output);
+        Assert.Contains("OVC: 40", output);
+        Assert.Contains("TF: 3", output);
+        Assert.Contains("TCS: TOOL", output);
     }
 
     [Fact]
-    public void ConversionsGoBothWays()
+    public void SetMotionParametersSetsThemOnTheController()
+    {
+        Output(Jobs::SetMotionParameters.Run);
+        Assert.Equal((0.5, 0.8, 2, 1, 3), (Robot.VelRatio, Robot.AccRatio, Robot.ToolFrameId, Robot.UserFrameId, Robot.CoordinateType));
+        Assert.Equal(20, (int)Robot.PositionControlParams["timeout"]);
+    }
+
+    [Fact]
+    public void ConvertCartToJointGivesTheJoints()
     {
         Assert.Contains("Joint Data: [30, 10, 0, 0, 90, 0", Output(Jobs::ConvertCartToJoint.Run));
+    }
+
+    [Fact]
+    public void ConvertJointToCartGivesThePose()
+    {
         Assert.Contains("Position Data: [300, 100, 0, 0, 90, 0]", Output(Jobs::ConvertJointToCart.Run));
     }
 
     [Fact]
-    public void MovesEndAtTheirTargets()
+    public void MoveJointEndsAtItsTarget()
     {
         Output(Jobs::MoveJoint.Run);
         Assert.Equal(new double[] { 10, -10, 0, 0, 90, 0 }, Robot.Joints.Take(6));
+    }
+
+    [Fact]
+    public void MoveLineMovesFiftyAlongX()
+    {
         Output(Jobs::MoveLine.Run);
-        Assert.Equal(15, Robot.Joints[0], 6);
+        Assert.Equal(new double[] { 5, 0, 0, 0, 90, 0 }, Robot.Joints.Take(6));
+    }
+
+    [Fact]
+    public void MoveCircleEndsAtTheArcsEnd()
+    {
         Output(Jobs::MoveCircle.Run);
-        Assert.Equal((20, -10), (Robot.Joints[0], Robot.Joints[1]));
-        Assert.Contains("Position Data: [200, -100, 0, 0, 90, 0]", Output(Jobs::GetCurrentPose.Run));
+        Assert.Equal(new double[] { 5, 0, 0, 0, 90, 0 }, Robot.Joints.Take(6));
+    }
+
+    [Fact]
+    public void GetCurrentPosePrintsBothForms()
+    {
+        Robot.Joints = new double[] { 20, -10, 0, 0, 90, 0, 0, 0, 0 };
+        string output = Output(Jobs::GetCurrentPose.Run);
+        Assert.Contains("Joint Data: [20, -10, 0, 0, 90, 0", output);
+        Assert.Contains("Position Data: [200, -100, 0, 0, 90, 0]", output);
     }
 
     [Fact]
@@ -67,14 +98,21 @@ public class MotionTests : StandInTest
     }
 
     [Fact]
-    public void DhParametersSetAreReadBack()
+    public void GetDHParamPrintsTheValuesSet()
     {
         var (dh, _) = arm.Motion.GetDHParam(1);
         dh[0].d = 401.5;
         Assert.Same(StatusCode.OK, arm.Motion.SetDHParam(dh));
         Assert.Contains("id=1, d=401.5, a=25", Output(Jobs::GetDHParam.Run));
+    }
+
+    [Fact]
+    public void SetDHParamWritesBackWhatItRead()
+    {
+        var before = Robot.DH.ToString();
         Output(Jobs::SetDHParam.Run);
-        Assert.Equal(401.5, (double)Robot.DH[0]["param"]["data"][0]);
+        Assert.Equal(before, Robot.DH.ToString());
+        Assert.Contains("参数无效", arm.Motion.SetDHParam(new List<DHparam> { new(1, 0, 0, 0, 0) }).GetDescription());
     }
 
     [Fact]
@@ -91,7 +129,6 @@ public class MotionTests : StandInTest
     {
         Output(Jobs::PositionControl.Run);
         Assert.False(Robot.PositionControl);
-        Assert.Equal(20, (int)Robot.PositionControlParams["timeout"]);
         Assert.Contains("当前模式不允许此操作", arm.Motion.ExitPositionControl().GetDescription());
     }
 

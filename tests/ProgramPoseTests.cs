@@ -37,13 +37,29 @@ public class ProgramPoseTests : StandInTest
     }
 
     [Fact]
-    public void AddThenDeleteChangeTheListedPoses()
+    public void AddAddsAPoseOnce()
     {
         Assert.Same(StatusCode.OK, Run(() => Jobs::AddProgramPose.Run(IP, false)).Status);
-        Assert.Contains("Number of poses: 3", Run(() => Jobs::ReadAllProgramPoses.Run(IP, false)).Output);
+        Assert.Contains(Poses, p => (int)p["id"] == 3);
         Assert.Same(StatusCode.PoseIndexDuplicated, Run(() => Jobs::AddProgramPose.Run(IP, false)).Status);
+    }
+
+    [Fact]
+    public void ReadAllListsEveryPose()
+    {
+        var (status, output) = Run(() => Jobs::ReadAllProgramPoses.Run(IP, false));
+        Assert.Same(StatusCode.OK, status);
+        Assert.Contains("Number of poses: 2", output);
+    }
+
+    [Fact]
+    public void DeleteRemovesThePose()
+    {
+        var pose = arm.ProgramPoses.Read("test_prog", 1).pose;
+        pose.Id = 3;
+        Assert.Same(StatusCode.OK, arm.ProgramPoses.Add("test_prog", 3, pose));
         Assert.Same(StatusCode.OK, Run(() => Jobs::DeleteProgramPose.Run(IP, false)).Status);
-        Assert.Contains("Number of poses: 2", Run(() => Jobs::ReadAllProgramPoses.Run(IP, false)).Output);
+        Assert.DoesNotContain(Poses, p => (int)p["id"] == 3);
         Assert.Same(StatusCode.ProgramPoseNotFound, Run(() => Jobs::DeleteProgramPose.Run(IP, false)).Status);
     }
 

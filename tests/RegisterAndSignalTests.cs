@@ -7,14 +7,24 @@ using Xunit;
 /// <summary>028_part (registers) and 029_part (IO signals).</summary>
 public class RegisterAndSignalTests : StandInTest
 {
-    [Fact]
-    public void RegisterJobsWriteReadBackAndDelete()
+    [Theory]
+    [InlineData("r", "Value = 9.9")]
+    [InlineData("mr", "Value = 9")]
+    [InlineData("sr", "Value = test")]
+    [InlineData("pr", "ID = 1")]
+    public void RegisterJobWritesReadsBackAndDeletes(string type, string read)
     {
-        Assert.Contains("Value = 9.9", Run(() => Registers::RRegisterOperations.Run(IP, false)).Output);
-        Assert.Contains("Value = 9", Run(() => Registers::MRRegisterOperations.Run(IP, false)).Output);
-        Assert.Contains("Value = test", Run(() => Registers::SRRegisterOperations.Run(IP, false)).Output);
-        Assert.Same(StatusCode.OK, Run(() => Registers::PRRegisterOperations.Run(IP, false)).Status);
-        Assert.All(new[] { "r", "mr", "sr", "pr" }, type => Assert.False(Robot.Registers[type].ContainsKey(1)));
+        Func<string, bool, StatusCode> run = type switch
+        {
+            "r" => Registers::RRegisterOperations.Run,
+            "mr" => Registers::MRRegisterOperations.Run,
+            "sr" => Registers::SRRegisterOperations.Run,
+            _ => Registers::PRRegisterOperations.Run,
+        };
+        var (status, output) = Run(() => run(IP, false));
+        Assert.Same(StatusCode.OK, status);
+        Assert.Contains(read, output);
+        Assert.False(Robot.Registers[type].ContainsKey(1));
     }
 
     [Fact]
@@ -39,10 +49,15 @@ public class RegisterAndSignalTests : StandInTest
     }
 
     [Fact]
-    public void SignalJobsReadAnInputAndSetAnOutput()
+    public void ReadSignalReadsTheInput()
     {
         Robot.Signals["DI"][1] = 1;
         Assert.Contains("has value 1", Run(() => Signals::ReadSignal.Run(IP, false)).Output);
+    }
+
+    [Fact]
+    public void WriteSignalSetsTheOutputThatIsReadBack()
+    {
         Robot.Signals["DO"][1] = 0;
         Assert.Same(StatusCode.OK, Run(() => Signals::WriteSignal.Run(IP, false)).Status);
         var arm = new Arm(IP, false);
