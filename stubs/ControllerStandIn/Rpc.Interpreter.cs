@@ -27,10 +27,7 @@ public static partial class Rpc
             if (R.Programs.Count == 0) R.RobotState = Robot.RobotIdle;
             return null;
         };
-        Calls["rpc/interpreter/getInterpreterStatus"] = _ => new
-        {
-            interpreter_status = R.Programs.Select(p => new { program_name = p.Name, thread_id = p.Thread, status = p.State }),
-        };
+        Calls["rpc/interpreter/getInterpreterStatus"] = _ => new { interpreter_status = InterpreterStatus() };
         // {"data": {"data": [{"data": "<line>"}, ...]}}
         Calls["rpc/interpreter/execute"] = b =>
         {
@@ -42,6 +39,10 @@ public static partial class Rpc
             return null;
         };
     }
+
+    /// <summary>The running programs as the interpreter reports them.</summary>
+    internal static object[] InterpreterStatus() =>
+        R.Programs.Select(p => (object)new { program_name = p.Name, thread_id = p.Thread, status = p.State }).ToArray();
 
     private static Robot.Program Thread(Newtonsoft.Json.Linq.JObject body) =>
         R.Programs.FirstOrDefault(p => p.Thread == (int)Arg(body)) ?? throw new RpcError(AlarmService.NotFound);

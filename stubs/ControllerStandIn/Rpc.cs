@@ -88,7 +88,7 @@ public static partial class Rpc
         return mode;
     }
 
-    private static void NotInEstop()
+    internal static void NotInEstop()
     {
         if (R.CtrlState == Robot.CtrlEstop) throw new RpcError(AlarmService.EStopActive);
     }

@@ -98,7 +98,7 @@ public static class Subscriptions
         "current_tool" => r.ToolFrameId,
         "global_vel_ratio" => r.VelRatio,
         "RunningStatus" or "RobotStatus" => r.RobotState,
-        "InterpreterStatus" => r.Programs.Select(p => new { program_name = p.Name, thread_id = p.Thread, status = p.State }).ToArray(),
+        "InterpreterStatus" => Rpc.InterpreterStatus(),
         "CtrlStatus" => r.CtrlState,
         "ServoStatus" => r.ServoState,
         "UserOpMode" => r.UserOpMode,

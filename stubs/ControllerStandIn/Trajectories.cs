@@ -86,7 +86,7 @@ public static class Trajectories
 
     private static void Ready(Robot r)
     {
-        if (r.CtrlState == Robot.CtrlEstop) throw new RpcError(AlarmService.EStopActive);
+        Rpc.NotInEstop();
         if (r.ServoState != Robot.ServoReady || r.RobotState != Robot.RobotIdle) throw new RpcError(AlarmService.WrongMode);
     }
 
