@@ -22,12 +22,16 @@ public class CallbackReceiving
         // poll queue.
         var statusCode = subPub.SetPubType(PubTypes.CALLBACK);
         if (!statusCode.OK())
+        {
+            subPub.Disconnect();
             return statusCode;
+        }
 
         int messageCount = 0;
         int maxMessages = 100;
-        // The handler counts messages; once 100 have arrived it unsubscribes, passing the count
-        // minus one as the id, so 100 gives "99".
+        // The handler counts messages; once 100 have arrived it unsubscribes with the
+        // subscription id that the subscribe call returned.
+        string? subscriptionId = null;
         var res = subPub.SubscribeJointPosition(async message =>
         {
             DateTime timestamp = (DateTime)message["Timestamp"];
@@ -38,14 +42,19 @@ public class CallbackReceiving
             await Task.Delay(10);
             if (messageCount >= maxMessages)
             {
-                subPub.Unsubscribe((messageCount - 1).ToString());
+                subPub.Unsubscribe(subscriptionId!);
             }
 
         }, 0.1);
 
         // StatusCode is assumed non-null on the subscribe result.
         if (!res.StatusCode!.OK())
+        {
+            subPub.Disconnect();
             return res.StatusCode!;
+        }
+        // Item2 is the subscription id, as in the polling sample.
+        subscriptionId = res.Item2;
 
         bool stopflag = true;
         // Keeps the process alive while callbacks arrive; only 'A' or 'a' ends the wait.

@@ -20,11 +20,17 @@ public class PollingReceiving
             return connectionStatus;
         var statusCode = subPub.SetPubType(PubTypes.POLLING);
         if (!statusCode.OK())
+        {
+            subPub.Disconnect();
             return statusCode;
+        }
         // Item2 is the subscription id, used for both polling and unsubscribing.
         var res = subPub.QueryJointPosition(0.1);
         if (!res.Item1.OK())
+        {
+            subPub.Disconnect();
             return res.Item1;
+        }
 
         for (int i = 0; i < 100; i++)
         {

@@ -20,8 +20,7 @@ public class ConvertProgramPose
         // Execute the converion request and log the status code
         try
         {
-            // Point 2 has already been deleted by the earlier step, so running straight through
-            // may reach this call with no point to convert.
+            // Main runs this before the delete step, so point 2 is still there.
             int progNo = 2;
             bridge.ProgramPoint.ConvertProgramPoint(progNo, Lanvilia.IR.PointConvertType.Abstract, Lanvilia.IR.PointConvertType.External, requestvalue);
             Console.WriteLine("Converted program pose");

@@ -14,7 +14,7 @@ class Program
 
     /// <summary>
     /// The steps run in a fixed order against one controller, so each step sees what the one before
-    /// it left: the point is added, read, overwritten, deleted, then converted, and the list is
+    /// it left: the point is added, read, overwritten, converted, then deleted, and the list is
     /// read last.
     /// </summary>
     static void Main()
@@ -23,8 +23,8 @@ class Program
         AddProgramPose.Run(controllerIP);
         ReadProgramPose.Run(controllerIP);
         WriteProgramPose.Run(controllerIP);
-        DeleteProgramPose.Run(controllerIP);
         ConvertProgramPose.Run(controllerIP);
+        DeleteProgramPose.Run(controllerIP);
         ReadAllProgramPoses.Run(controllerIP);
     }
 }
