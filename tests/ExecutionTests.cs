@@ -1,5 +1,7 @@
 extern alias Execution;
+using System.Globalization;
 using Lanvilia.IR;
+using Lanvilia.IR.Types;
 using Xunit;
 using Jobs = Execution;
 
@@ -29,6 +31,23 @@ public class ExecutionTests : StandInTest
         Assert.Equal(new[] { "test_bas", "SUB main", "  IF R[1] = 0" }, Robot.ScriptLines.Take(3));
         Assert.Contains("    ASSIGN R[1] = 99", Robot.ScriptLines);
         Assert.Equal(new[] { "  ENDIF", "RETURN", "END" }, Robot.ScriptLines.TakeLast(3));
+    }
+
+    [Fact]
+    public void ScriptNumbersKeepTheirPointInAnyCulture()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            var script = new Lanvilia.IR.BasScript.BasScript("test_bas");
+            script.Motion.MoveLine(MovePoseType.PR, 1, SpeedType.VALUE, 12.5, SmoothType.SD, 0.5);
+            Assert.Equal("  MOVEL PR[1] 12.5 SD 0.5", script.content.Last());
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

@@ -46,4 +46,18 @@ public class FileTests : StandInTest
         Assert.Same(StatusCode.FileNotFound, arm.FileManager.Delete("gone", FileType.UserProgram));
         Assert.Same(StatusCode.UnsupportedFileType, arm.FileManager.Upload(Path.Combine(TestFiles, "test.csv"), FileType.UserProgram));
     }
+
+    [Theory]
+    [InlineData("test_prog.xml", FileType.UserProgram, "robot_data/progs/plains/test_prog.json")]
+    [InlineData("test_torque.trajectory", FileType.TrajectoryProgram, "robot_data/progs/trajectory/test_torque.trajectory")]
+    public void FilesThereAreKeptUnlessOverwritingIsAsked(string file, FileType type, string written)
+    {
+        var arm = new Arm(IP, false);
+        arm.ConnectSync();
+        string path = Path.Combine(TestFiles, file);
+        Assert.Same(StatusCode.OK, arm.FileManager.Upload(path, type, true));
+        Assert.Same(StatusCode.FileAlreadyExist, arm.FileManager.Upload(path, type));
+        Assert.Same(StatusCode.FileAlreadyExist, arm.FileManager.WriteFile(written, "{}", false, type));
+        Assert.Same(StatusCode.OK, arm.FileManager.Delete(Path.GetFileNameWithoutExtension(file), type));
+    }
 }

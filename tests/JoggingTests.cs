@@ -51,7 +51,7 @@ public class JoggingTests : StandInTest
         var (status, output) = Run(() => Jobs::StepJogging.Run(IP, false));
         Assert.Same(StatusCode.OtherReason, status);
         Assert.Contains("Jogging must be in manual mode", output);
-        Assert.Same(StatusCode.OK, arm.Jogging.Move(1, MoveMode.Stepping));
+        Assert.Contains("当前模式不允许此操作", arm.Jogging.Move(1, MoveMode.Stepping).GetDescription());
         Assert.Equal(before, Robot.Joints);
         Assert.Contains(StandIn.AlarmService.WrongMode, Robot.Alarms);
     }

@@ -122,6 +122,10 @@ public class MotionTests : StandInTest
         Assert.True((bool)Robot.DragSet["is_continuous_drag"]);
         Assert.False((bool)Robot.DragSet["drag_restriction_euler"]["data"][2]);
         Assert.False(Robot.DragEnabled);
+        Robot.DragSet.Remove("drag_restriction_joint");
+        var (drag, status) = arm.Motion.GetDragSet();
+        Assert.Same(StatusCode.OK, status);
+        Assert.True(drag.JointStatus.J9);
     }
 
     [Fact]

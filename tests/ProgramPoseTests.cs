@@ -42,6 +42,9 @@ public class ProgramPoseTests : StandInTest
         Assert.Same(StatusCode.OK, Run(() => Jobs::AddProgramPose.Run(IP, false)).Status);
         Assert.Contains(Poses, p => (int)p["id"] == 3);
         Assert.Same(StatusCode.PoseIndexDuplicated, Run(() => Jobs::AddProgramPose.Run(IP, false)).Status);
+        Assert.Same(StatusCode.OK, arm.ProgramPoses.Add("test_prog", 4, arm.ProgramPoses.Read("test_prog", 1).pose));
+        Assert.Single(Poses, p => (int)p["id"] == 1);
+        Assert.Contains(Poses, p => (int)p["id"] == 4);
     }
 
     [Fact]

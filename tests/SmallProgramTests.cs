@@ -61,6 +61,11 @@ public class SmallProgramTests : StandInTest
             Assert.Same(StatusCode.OK, status);
             Assert.Contains("代理服务运行在", output);
             Assert.Contains("Version: 1.5.0", output);
+            var arm = new Arm(IP, true);
+            arm.ConnectSync();
+            arm.Disconnect();
+            Assert.Same(StatusCode.OK, arm.ConnectSync());
+            arm.Disconnect();
         }
         finally
         {

@@ -47,6 +47,7 @@ public class Arm : IDisposable
 	private ISubPub? _subPub = null;
 	private RestClient? _webClient = null;
 	private Process? _localProxyProc = null;
+	private ProcessStartInfo? _proxyStartInfo = null;
 	private bool _disposed = false;
 
 	#endregion Member variables
@@ -108,6 +109,7 @@ public class Arm : IDisposable
 				};
 
 				// 启动代理服务可执行文件
+				_proxyStartInfo = proxyStartInfo;
 				_localProxyProc = Process.Start(proxyStartInfo);
 				if (_localProxyProc == null)
 				{
@@ -153,7 +155,8 @@ public class Arm : IDisposable
 				}
 
 				// If the proxy never answered the probes, the constructor throws here. The catch
-				// below logs the error and rethrows it, so no Arm instance is returned.
+				// below logs the error, stops the proxy and rethrows it, so no Arm instance is
+				// returned.
 				if (!isProxyServiceRunning)
 				{
 					throw new InvalidOperationException("无法启动代理服务进程");
@@ -173,6 +176,9 @@ public class Arm : IDisposable
 		{
 			Console.WriteLine("初始化代理服务时发生错误: " + e.Message);
 			Debug.WriteLine($"Arm 构造函数异常: {e}");
+			SafeKillProxyProcess();
+			AppDomain.CurrentDomain.ProcessExit -= OnProcessExit;
+			AppDomain.CurrentDomain.UnhandledException -= OnUnhandledException;
 			throw;
 		}
 	}
@@ -268,6 +274,21 @@ public class Arm : IDisposable
 		cts.CancelAfter(timeout);
 		try
 		{
+			// Disconnect stops the local proxy; connecting again starts it on the same port and
+			// waits, as the constructor does, until it accepts connections.
+			if (_proxyStartInfo != null && _localProxyProc == null)
+			{
+				_localProxyProc = Process.Start(_proxyStartInfo);
+				for (int i = 0; i < 30; i++)
+				{
+					using var tcpClient = new TcpClient();
+					var result = tcpClient.BeginConnect("127.0.0.1", _webClient!.Options.BaseUrl!.Port, null, null);
+					if (result.AsyncWaitHandle.WaitOne(100, true) && tcpClient.Connected)
+						break;
+					Thread.Sleep(100);
+				}
+			}
+
 			var connectTask = Task.Run(() =>
 			{
 				// 初始化各个子接口
@@ -288,9 +309,6 @@ public class Arm : IDisposable
 			await Task.WhenAny(
 				connectTask,
 				Task.Delay(timeout, cts.Token));
-
-			// 基础连接成功
-			_isConnected = true;
 
 			// 获取机器人型号、版本信息
 			var (modelInfo, ret) = GetArmModelInfo();
@@ -360,6 +378,8 @@ public class Arm : IDisposable
 			Console.WriteLine("Controller version: " + versionInfo);
 			Debug.WriteLine("Controller version: " + versionInfo);
 
+			// 基础连接成功
+			_isConnected = true;
 			return StatusCode.OK;
 		}
 		catch (Exception e)
@@ -380,7 +400,7 @@ public class Arm : IDisposable
 
 	/// <summary>
 	/// Drops every sub-interface, so those properties return null until Connect rebuilds them. The
-	/// REST client is kept. The proxy process is stopped.
+	/// REST client is kept. The proxy process is stopped; Connect starts it again.
 	/// </summary>
 	public StatusCode Disconnect()
 	{
@@ -424,7 +444,7 @@ public class Arm : IDisposable
 		// Each call starts a new thread and stores it in _heartbeatThread, replacing the previous
 		// reference.
 		_manualMode = true;
-		_heartbeatThread = new Thread(Heartbeat);
+		_heartbeatThread = new Thread(Heartbeat) { IsBackground = true };
 		_heartbeatThread.Start();
 	}
 
@@ -1035,6 +1055,7 @@ public class Arm : IDisposable
 			if (disposing)
 			{
 				// 释放托管资源
+				_manualMode = false;
 				Disconnect();
 				// Unsubscribing removes the static AppDomain events' references to this instance,
 				// which would otherwise keep it reachable.

@@ -109,9 +109,7 @@ namespace Lanvilia.IR
                     throw new Exception("接口返回错误");
                 }
                 var result = responseObject.Result;
-                // Throws if the result is null; the catch then wraps that exception like any
-                // other.
-                Debug.WriteLine("Status Code " + statusCode + " : Message - " + result.ToString());
+                Debug.WriteLine("Status Code " + statusCode + " : Message - " + result);
 
                 return result;
             }
@@ -178,7 +176,7 @@ namespace Lanvilia.IR
                     throw new Exception("接口返回错误");
                 }
                 var result = responseObject.Result;
-                Debug.WriteLine("Status Code " + statusCode + " : Message - " + result.ToString());
+                Debug.WriteLine("Status Code " + statusCode + " : Message - " + result);
 
                 return result;
             }

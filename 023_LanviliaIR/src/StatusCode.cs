@@ -231,7 +231,7 @@ namespace Lanvilia.IR
                 // its root path with the command carried in the query string.
                 string url = $"http://{controllerIp}:{5607}";
                 string resource = "";
-                RestClient client = new RestClient(url);
+                using RestClient client = new RestClient(url);
                 RestRequest request = new RestRequest(resource);
                 request.Method = Method.Get;
                 // Limited to 5 seconds so one alarm lookup cannot block the caller for long.

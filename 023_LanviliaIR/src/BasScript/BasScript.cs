@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Lanvilia.IR.Types;
+using static System.FormattableString;
 
 namespace Lanvilia.IR.BasScript
 {
@@ -289,7 +290,7 @@ namespace Lanvilia.IR.BasScript
                     // A direct joint speed must be within 0..100 inclusive.
                     if (speedValue < 0 || speedValue > 100)
                         return new StatusCode(-255, "速度必须在 0 到 100 之间！");
-                    cmd += $"{speedValue} ";
+                    cmd += Invariant($"{speedValue} ");
                 }
 
                 // FINE writes no distance, so smoothDistance is ignored and not range-checked.
@@ -301,7 +302,7 @@ namespace Lanvilia.IR.BasScript
                 {
                     if (smoothDistance < 0 || smoothDistance > 1000)
                         return new StatusCode(-255, "平滑距离必须在 0 到 1000 之间！");
-                    cmd += $"{smoothType} {smoothDistance}";
+                    cmd += Invariant($"{smoothType} {smoothDistance}");
                 }
                 if (extraParam != null)
                 {
@@ -339,7 +340,7 @@ namespace Lanvilia.IR.BasScript
                     // Linear speed allows 0..5000, a wider range than MoveJoint's 0..100.
                     if (speedValue < 0 || speedValue > 5000)
                         return new StatusCode(-255, "速度必须在 0 到 5000 之间！");
-                    cmd += $"{speedValue} ";
+                    cmd += Invariant($"{speedValue} ");
                 }
 
                 if (smoothType == SmoothType.FINE)
@@ -350,7 +351,7 @@ namespace Lanvilia.IR.BasScript
                 {
                     if (smoothDistance < 0 || smoothDistance > 1000)
                         return new StatusCode(-255, "平滑距离必须在 0 到 1000 之间！");
-                    cmd += $"{smoothType} {smoothDistance}";
+                    cmd += Invariant($"{smoothType} {smoothDistance}");
                 }
                 if (extraParam != null)
                 {
@@ -388,7 +389,7 @@ namespace Lanvilia.IR.BasScript
                     // Circular moves share MoveLine's 0..5000 speed range.
                     if (speedValue < 0 || speedValue > 5000)
                         return new StatusCode(-255, "速度必须在 0 到 5000 之间！");
-                    cmd += $"{speedValue} ";
+                    cmd += Invariant($"{speedValue} ");
                 }
 
                 if (smoothType == SmoothType.FINE)
@@ -399,7 +400,7 @@ namespace Lanvilia.IR.BasScript
                 {
                     if (smoothDistance < 0 || smoothDistance > 1000)
                         return new StatusCode(-255, "平滑距离必须在 0 到 1000 之间！");
-                    cmd += $"{smoothType} {smoothDistance}";
+                    cmd += Invariant($"{smoothType} {smoothDistance}");
                 }
                 if (extraParam != null)
                 {
@@ -433,7 +434,7 @@ namespace Lanvilia.IR.BasScript
                 {
                     return new StatusCode(-255, "速度比率必须在 0 到 100 之间！");
                 }
-                cmd += $"{speedValue} {speedRatio} ";
+                cmd += Invariant($"{speedValue} {speedRatio} ");
 
                 // The LIMZ value is never range-checked. With MR it is truncated to an int
                 // register index.
@@ -443,7 +444,7 @@ namespace Lanvilia.IR.BasScript
                 }
                 else
                 {
-                    cmd += $"LIMZ {limZValue} ";
+                    cmd += Invariant($"LIMZ {limZValue} ");
                 }
 
                 if (smoothType == SmoothType.FINE)
@@ -458,7 +459,7 @@ namespace Lanvilia.IR.BasScript
                     {
                         return new StatusCode(-255, "平滑距离必须在 0 到 1000 之间！");
                     }
-                    cmd += $"{smoothType} {smoothDistance} ";
+                    cmd += Invariant($"{smoothType} {smoothDistance} ");
                 }
 
                 if (extraParam != null)
@@ -500,7 +501,7 @@ namespace Lanvilia.IR.BasScript
                 }
                 else
                 {
-                    string cmd = $"JUMP3 {poseType}[{poseIndex[0]}] {poseType}[{poseIndex[1]}] {poseType}[{poseIndex[2]}] {speedValue} {speedRatio} ";
+                    string cmd = Invariant($"JUMP3 {poseType}[{poseIndex[0]}] {poseType}[{poseIndex[1]}] {poseType}[{poseIndex[2]}] {speedValue} {speedRatio} ");
 
                     if (smoothType == SmoothType.FINE)
                     {
@@ -508,7 +509,7 @@ namespace Lanvilia.IR.BasScript
                     }
                     else
                     {
-                        cmd += $"{smoothType} {smoothDistance} ";
+                        cmd += Invariant($"{smoothType} {smoothDistance} ");
                     }
 
                     if (extraParam != null)
@@ -544,7 +545,7 @@ namespace Lanvilia.IR.BasScript
                 }
                 else
                 {
-                    string cmd = $"JUMP3CP {poseType}[{poseIndex[0]}] {poseType}[{poseIndex[1]}] {poseType}[{poseIndex[2]}] {speedValue} ";
+                    string cmd = Invariant($"JUMP3CP {poseType}[{poseIndex[0]}] {poseType}[{poseIndex[1]}] {poseType}[{poseIndex[2]}] {speedValue} ");
 
                     if (smoothType == SmoothType.FINE)
                     {
@@ -552,7 +553,7 @@ namespace Lanvilia.IR.BasScript
                     }
                     else
                     {
-                        cmd += $"{smoothType} {smoothDistance} ";
+                        cmd += Invariant($"{smoothType} {smoothDistance} ");
                     }
 
                     if (extraParam != null)
@@ -592,7 +593,7 @@ namespace Lanvilia.IR.BasScript
                 // 0.5 and 150 both produce "ACC 100".
                 if (value < 1 || value > 120)
                     value = 100;
-                content += $"; ACC {value}";
+                content += Invariant($"; ACC {value}");
             }
 
             public void RTCP()
@@ -653,7 +654,7 @@ namespace Lanvilia.IR.BasScript
             /// <param name="approachingDist">接近距离</param>
             public void Approach(double departureDist, double approachingDist)
             {
-                content += $"; ARCH {departureDist} {approachingDist}";
+                content += Invariant($"; ARCH {departureDist} {approachingDist}");
             }
         }
 

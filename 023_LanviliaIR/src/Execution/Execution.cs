@@ -265,16 +265,15 @@ namespace Lanvilia.IR.Execution
         {
             try
             {
-                // The script is sent with RETURN and END appended. The caller's content list is
-                // changed in place, so passing the same script twice sends these lines twice.
-                script.content.Add("RETURN");
-                script.content.Add("END");
-
+                // The script is sent with RETURN and END appended to the lines sent, not to the
+                // caller's content list, so the same script can be sent again.
                 List<StringItem> listItem = new List<StringItem>();
                 foreach (string s in script.content)
                 {
                     listItem.Add(new StringItem(s));
                 }
+                listItem.Add(new StringItem("RETURN"));
+                listItem.Add(new StringItem("END"));
 
                 // Each script line goes out as one {"data": line} element of the inner list, in
                 // order.

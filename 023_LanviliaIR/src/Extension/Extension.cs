@@ -145,9 +145,10 @@ namespace Lanvilia.IR.Extension
                     dynamic jsonObj = JsonConvert.DeserializeObject(response.Content);
 
 
-                    // This returns only the result field of the body. No statusCode is checked
-                    // here, so any HTTP success counts as OK.
-                    return (jsonObj?.result?.Value, StatusCode.OK);
+                    // This returns only the result field of the body: a scalar as its value, an
+                    // object or array as it is. No statusCode is checked here, so any HTTP
+                    // success counts as OK.
+                    return (jsonObj?.result is Newtonsoft.Json.Linq.JValue value ? value.Value : jsonObj?.result, StatusCode.OK);
                 }
                 else
                 {

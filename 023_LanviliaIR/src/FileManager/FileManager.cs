@@ -174,10 +174,10 @@ namespace Lanvilia.IR.FileManager
 
         public StatusCode WriteFile(string destFilePath, string content, bool overWriting = false, FileType ft = FileType.UserProgram)
         {   
-            // Only the last path segment is checked for existence, and the write itself goes to
-            // destFilePath unchanged. If the existence check fails for a network reason, the write
-            // still goes ahead.
-            StatusCode exist = IsExist(Path.GetFileName(destFilePath), ft);
+            // Only the last path segment is checked for existence (by bare name, as IsExist adds
+            // the type's extension), and the write itself goes to destFilePath unchanged. If the
+            // existence check fails for a network reason, the write still goes ahead.
+            StatusCode exist = IsExist(ft == FileType.TmpFile ? Path.GetFileName(destFilePath) : Path.GetFileNameWithoutExtension(destFilePath), ft);
             if (exist == StatusCode.OK && overWriting == false)
             {
                 return StatusCode.FileAlreadyExist;
@@ -207,9 +207,9 @@ namespace Lanvilia.IR.FileManager
 
             string dirName = GetDirName(ft);
 
-            // Path.GetFileName keeps the extension, so for program types the existence check
-            // receives "name.xml" rather than the bare name that Delete and ReadFile pass.
-            StatusCode exist = IsExist(Path.GetFileName(filePath), ft);
+            // The existence check takes the bare name, as Delete and ReadFile pass it; only a temp
+            // file keeps its extension.
+            StatusCode exist = IsExist(ft == FileType.TmpFile ? Path.GetFileName(filePath) : Path.GetFileNameWithoutExtension(filePath), ft);
             if (exist == StatusCode.OK && overWriting == false)
             {
                 return StatusCode.FileAlreadyExist;
@@ -509,7 +509,7 @@ namespace Lanvilia.IR.FileManager
                     byte[] rawBytes = response.RawBytes;
                     if (rawBytes != null)
                     {
-                        FileStream stream = new FileStream(progDirName + Path.DirectorySeparatorChar + fileName1, FileMode.Create);
+                        using FileStream stream = new FileStream(progDirName + Path.DirectorySeparatorChar + fileName1, FileMode.Create);
                         stream.Write(rawBytes, 0, rawBytes.Length);
                         stream.Close();
                     }
@@ -537,7 +537,7 @@ namespace Lanvilia.IR.FileManager
                 {
                     // A single-file download reports OtherReason when the body is null, unlike the
                     // program branch above.
-                    FileStream stream = new FileStream(savePath + Path.DirectorySeparatorChar + fileName0, FileMode.Create);
+                    using FileStream stream = new FileStream(savePath + Path.DirectorySeparatorChar + fileName0, FileMode.Create);
                     stream.Write(rawBytes, 0, rawBytes.Length);
                     stream.Close();
                     return StatusCode.OK;
@@ -720,7 +720,7 @@ namespace Lanvilia.IR.FileManager
                     {
                         // fileName is joined to the temp folder as given, so a name with a
                         // directory part needs that subfolder to exist.
-                        FileStream fs = new FileStream(tmpDirName + Path.DirectorySeparatorChar + fileName, FileMode.Create);
+                        using FileStream fs = new FileStream(tmpDirName + Path.DirectorySeparatorChar + fileName, FileMode.Create);
                         fs.Write(rawBytes, 0, rawBytes.Length);
                         fs.Close();
                         downloadedFileCount = downloadedFileCount + 1;

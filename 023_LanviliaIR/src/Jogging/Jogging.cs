@@ -55,9 +55,8 @@ namespace Lanvilia.IR.Jogging
                         return status;
                     }
                 }
-                // Stepping runs on the calling thread and its failure is only logged, so this
-                // method still returns OK.
-                StepMove(ajNum);
+                // Stepping runs on the calling thread, and its status is returned.
+                return StepMove(ajNum);
             }
             return StatusCode.OK;
         }
@@ -122,7 +121,7 @@ namespace Lanvilia.IR.Jogging
             }
         }
 
-        private void StepMove(int ajNum)
+        private StatusCode StepMove(int ajNum)
         {
             try
             {
@@ -147,12 +146,15 @@ namespace Lanvilia.IR.Jogging
                 if (status != StatusCode.OK)
                 {
                     Console.WriteLine("Continuous move failed!");
+                    return status;
                 }
                 Console.WriteLine("Step move finish!");
+                return StatusCode.OK;
             }
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+                return new StatusCode(-255, e.Message);
             }
         }
 

@@ -168,9 +168,9 @@ namespace Lanvilia.IR.Motion
             // Start from the all-enabled defaults so a short or missing list falls back to
             // allowing drag.
             var cartStatus = new CartStatus();
-            // Lists shorter than six entries are ignored as a whole and every Cartesian axis stays
-            // enabled; entries past the sixth are ignored.
-            if (json.data.drag_restriction_euler.data.Count >= 6)
+            // Missing lists and lists shorter than six entries are ignored as a whole and every
+            // Cartesian axis stays enabled; entries past the sixth are ignored.
+            if (json.data.drag_restriction_euler.data?.Count >= 6)
             {
                 cartStatus.X = json.data.drag_restriction_euler.data[0];
                 cartStatus.Y = json.data.drag_restriction_euler.data[1];
@@ -181,9 +181,10 @@ namespace Lanvilia.IR.Motion
             }
 
             var jointStatus = new JointStatus();
-            // Fewer than nine joint flags leaves all joints at their default of enabled, so a
-            // six-entry list from a six-axis controller is dropped rather than partly applied.
-            if (json.data.drag_restriction_joint.data.Count >= 9)
+            // A missing list or fewer than nine joint flags leaves all joints at their default of
+            // enabled, so a six-entry list from a six-axis controller is dropped rather than
+            // partly applied.
+            if (json.data.drag_restriction_joint.data?.Count >= 9)
             {
                 jointStatus.J1 = json.data.drag_restriction_joint.data[0];
                 jointStatus.J2 = json.data.drag_restriction_joint.data[1];

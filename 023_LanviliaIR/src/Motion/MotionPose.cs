@@ -134,6 +134,9 @@ namespace Lanvilia.IR.Motion
             mp.Joint.J4 = pose.Joint.J4;
             mp.Joint.J5 = pose.Joint.J5;
             mp.Joint.J6 = pose.Joint.J6;
+            mp.Joint.J7 = pose.Joint.J7;
+            mp.Joint.J8 = pose.Joint.J8;
+            mp.Joint.J9 = pose.Joint.J9;
 
             mp.CartData.Position.X = pose.CartData.Position.X;
             mp.CartData.Position.Y = pose.CartData.Position.Y;

@@ -207,6 +207,11 @@ namespace Lanvilia.IR.Motion
                         }
                         if (state == PayloadIdentifyState.PAYLOAD_IDENTIFY_SUCCESS)
                             break;
+                        if (state == PayloadIdentifyState.PAYLOAD_IDENTIFY_FAILED || state == PayloadIdentifyState.WRONG_DATA)
+                        {
+                            PayloadIdentifyDone();
+                            return (null, new StatusCode(-255, $"负载辨识失败：{state}"));
+                        }
                         // It polls once per second, so each pass takes at least 1 s plus the
                         // request time, up to its 5 s timeout.
                         System.Threading.Thread.Sleep(1000);

@@ -180,12 +180,14 @@ namespace Lanvilia.IR.ProgramPoses
                     {
                         isFind = true;
                         // The matching entry is changed in place through saveAsJsonPose, so its
-                        // position in the array is kept. If that fails, nothing is written.
+                        // position in the array is kept, and so is its id. If that fails, nothing
+                        // is written.
                         sc1 = value.saveAsJsonPose(poseobj);
                         if (sc1 != StatusCode.OK)
                         {
                             return sc1;
                         }
+                        poseobj["id"] = index;
                         break;
                     }
                 }
@@ -242,10 +244,11 @@ namespace Lanvilia.IR.ProgramPoses
                     }
                 }
                 var newPoseJson = new JObject();
-                // The new entry's "id" comes only from what saveAsJsonPose writes; index is used
-                // only for the range and duplicate checks above.
+                // The new entry is stored under index, the id checked above, whatever id the pose
+                // value carries.
                 sc1 = value.saveAsJsonPose(newPoseJson);
                 if (sc1 != StatusCode.OK) return sc1;
+                newPoseJson["id"] = index;
                 poses.Add(newPoseJson);
 
                 var fullname = "";

@@ -49,11 +49,11 @@ namespace Lanvilia.IR.SubPub
 
         public async Task Disconnect()
         {
-            // Only our sending side is closed here; the server's close frame is answered in the
-            // receive loop.
+            // The close handshake completes here, waiting for the server's close frame, so it
+            // also ends when no receive loop is running, as with polling Receive.
             if (_isConnected && _webSocket.State == WebSocketState.Open)
             {
-                await _webSocket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "Client initiated close", CancellationToken.None);
+                await _webSocket.CloseAsync(WebSocketCloseStatus.NormalClosure, "Client initiated close", CancellationToken.None);
                 _isConnected = false;
                 Console.WriteLine("[连接断开]");
             }
