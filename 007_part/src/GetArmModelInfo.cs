@@ -21,9 +21,11 @@ public class GetArmModelInfo
             }
 
             Arm arm = Arm.GetSingleton();
-            // The status returned by GetModelInfo is not checked, so this method reports SC_OK
-            // whenever connect and logon succeeded.
-            arm.GetModelInfo(out string model_name, out string model_id, out string configure_file);
+            StatusCode status3 = arm.GetModelInfo(out string model_name, out string model_id, out string configure_file);
+            if (status3 != StatusCode.SC_OK)
+            {
+                return status3;
+            }
 
             Console.WriteLine("Model Name: " + model_name);
             Console.WriteLine("Model ID: " + model_id);

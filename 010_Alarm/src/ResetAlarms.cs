@@ -18,10 +18,9 @@ public class ResetAlarms
             var alarmProxy = client.Alarms();
             // The top alarm is read before resetting, though the value is not used afterwards.
             var topalarm = alarmProxy.GetTop();
-            // The reset status is ignored, so Success is returned even if the controller refuses
-            // the reset.
+            // The reset status is returned, so a refused reset is reported to the caller.
             var statuscode1 = alarmProxy.Reset();
-            return StatusCode.Success;
+            return statuscode1;
         }
 
         catch (Exception ex)

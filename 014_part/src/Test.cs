@@ -21,9 +21,13 @@ public class Test
         
         // Connect to controller
         var code = await controller.Connect();
-        // A failed Connect is only reported; execution continues, so GetVersion and Disconnect
-        // still run against an unconnected arm.
+        // A failed Connect is reported, and the arm is disconnected without reading the version.
         Console.WriteLine(code != StatusCode.OK ? code.GetDescription() : "Successfully connected.");
+        if (code != StatusCode.OK)
+        {
+            controller.Disconnect();
+            return;
+        }
         
         // Get Version
         (string version, code) = controller.GetVersion();

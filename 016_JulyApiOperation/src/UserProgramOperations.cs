@@ -58,7 +58,7 @@ public class UserProgramOperations
             contentBuilder.AppendLine("MOVE JOINT VJ=5.00 LOCATION user_start");
             contentBuilder.AppendLine("ELSE");
             contentBuilder.AppendLine("; Wait for operator");
-            contentBuilder.AppendLine("WAIT UNIT_ON.OUT[1] 1"); // Wait for operator to press button
+            contentBuilder.AppendLine("WAIT UNIT_ON.IN[1] 1"); // Wait for operator to press button
             contentBuilder.AppendLine("ENDIF");
 
             contentBuilder.AppendLine("");

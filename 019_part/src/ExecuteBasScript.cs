@@ -13,6 +13,8 @@ public class ExecuteBasScript
 
         //connect to the controller IP and initialize the API
         StatusCode status = controller.APIInit();
+        if (status.ErrorID != 0)
+            return status;
 
         // The alarm status is read before Reset so the state prior to clearing is captured; the
         // result is not used further here.

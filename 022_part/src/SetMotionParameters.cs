@@ -41,6 +41,8 @@ public class SetMotionParameters
         {
             // 设置机器人运动参数
             // Set robot motion parameters
+            // The first setting that fails is the result, even when later ones succeed.
+            StatusCode? firstFailure = null;
             
             // 设置OVC - 过程速度百分比（0-1）
             // Set OVC - Process speed percentage (0-1)
@@ -52,6 +54,7 @@ public class SetMotionParameters
             else
             {
                 Console.WriteLine("设置OVC失败: " + statusCode.GetDescription());
+                firstFailure ??= statusCode;
             }
             
             // 设置OAC - 过程加速度百分比（0-1）
@@ -64,6 +67,7 @@ public class SetMotionParameters
             else
             {
                 Console.WriteLine("设置OAC失败: " + statusCode.GetDescription());
+                firstFailure ??= statusCode;
             }
             
             // 设置TF - 工具坐标系编号
@@ -76,6 +80,7 @@ public class SetMotionParameters
             else
             {
                 Console.WriteLine("设置TF失败: " + statusCode.GetDescription());
+                firstFailure ??= statusCode;
             }
             
             // 设置UF - 用户坐标系编号
@@ -88,6 +93,7 @@ public class SetMotionParameters
             else
             {
                 Console.WriteLine("设置UF失败: " + statusCode.GetDescription());
+                firstFailure ??= statusCode;
             }
             
             // 设置TCS - 运动时坐标系类型
@@ -100,6 +106,7 @@ public class SetMotionParameters
             else
             {
                 Console.WriteLine("设置TCS失败: " + statusCode.GetDescription());
+                firstFailure ??= statusCode;
             }
 
             // 设置位置控制相关参数
@@ -112,7 +119,9 @@ public class SetMotionParameters
              else
              {
                  Console.WriteLine("设置位置控制参数失败: " + statusCode.GetDescription());
+                 firstFailure ??= statusCode;
              }
+            statusCode = firstFailure ?? statusCode;
         }
         catch (Exception ex)
         {

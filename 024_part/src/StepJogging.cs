@@ -82,6 +82,8 @@ public class StepJogging
             Thread.Sleep(1000);
 
             // 反向单步移动
+            // A failed forward step stays the result, whatever the reverse step returns.
+            StatusCode forwardStatusCode = statusCode;
             int reverseAxisNumber = -axisNumber;  // 轴-1
             // A negative axis number asks for the same axis in the opposite direction, e.g. -1
             // moves axis 1 back by the same 5.0 step.
@@ -98,6 +100,7 @@ public class StepJogging
             {
                 Console.WriteLine("反向单步示教运动执行失败/Reverse Step Jogging Execution Failed: " + statusCode.GetDescription());
             }
+            if (forwardStatusCode != StatusCode.OK) statusCode = forwardStatusCode;
         }
         catch (Exception ex)
         {

@@ -15,8 +15,7 @@ public class CallbackReceiving
     public static IR.StatusCode Run(string controllerIP, bool useLocalProxy = true)
     {
         // Both the arm connection and the subscription socket are opened here and closed in the
-        // finally block, so each run releases the arm even when a subscribe or receive step
-        // throws.
+        // finally block, so each run releases both even when a subscribe or receive step throws.
         Lanvilia.IR.Arm arm = new Lanvilia.IR.Arm(controllerIP, useLocalProxy);
         var result = arm.ConnectSync();
         // A failed connect is only printed; the subscription steps still run, and any failure
@@ -99,7 +98,9 @@ public class CallbackReceiving
         finally
         {
             // The value assigned to result here is never returned, because the return value is
-            // already fixed by the try or catch; a failed arm disconnect is only printed.
+            // already fixed by the try or catch; a failed arm disconnect is only printed. The
+            // socket is closed here too unless the callback closed it already.
+            subPub?.Disconnect().Wait();
             var res = arm.Disconnect();
             if (res != IR.StatusCode.OK)
             {

@@ -56,6 +56,7 @@ public class PollingReceiving
             // 轮询接收消息
             int messageCount = 0;
             int maxMessages = 10; // 设置接收10条消息后停止
+            var receiveStatus = IR.StatusCode.OK;
 
             Console.WriteLine("开始轮询接收消息/Starting to poll messages...");
 
@@ -81,9 +82,9 @@ public class PollingReceiving
                 catch (Exception ex)
                 {
                     Console.WriteLine("接收消息时发生异常/Exception while receiving message: " + ex.Message);
-                    // Breaking out of the loop instead of returning lets the disconnect and the OK
-                    // result below still run, so a receive failure alone never makes the run
-                    // report failure.
+                    // Breaking out of the loop instead of returning lets the disconnect below
+                    // still run; the run then reports the failure.
+                    receiveStatus = IR.StatusCode.OtherReason;
                     break;
                 }
 
@@ -93,7 +94,7 @@ public class PollingReceiving
             subPub.Disconnect().Wait();
             Console.WriteLine("WebSocket断开成功/WebSocket Disconnected Successfully");
             Console.WriteLine("轮询方式接收消息测试完成/Polling Receiving Test Completed");
-            return IR.StatusCode.OK;
+            return receiveStatus;
         }
         catch (Exception ex)
         {
@@ -103,7 +104,8 @@ public class PollingReceiving
         finally
         {
             // Any status assigned here is discarded, since the returned value is already set by
-            // the try or catch.
+            // the try or catch. The socket is closed here too unless polling closed it already.
+            subPub?.Disconnect().Wait();
             var res = arm.Disconnect();
             if (res != IR.StatusCode.OK)
             {

@@ -98,14 +98,12 @@ public class OfflineTrajectory
                 if (DateTime.Now - startTime > TimeSpan.FromSeconds(60))
                 {
                     Console.WriteLine("转换状态检查超时/Transform status check timeout");
-                    // A timeout leaves the loop without failing; the state may then be neither
-                    // Finished nor Error, and the flow still continues.
-                    break;
+                    // An unfinished conversion ends the run; nothing is set or executed.
+                    return StatusCode.TimeOut;
                 }
             } while (state != TransformState.TRANSFORM_SUCCESS && state != TransformState.TRANSFORM_FAILED);
 
-            // Only Error is treated as failure here. A timed-out, unfinished conversion goes on to
-            // the final check, which just prints the state.
+            // Only Error is treated as failure here; a timed-out conversion has returned above.
             if (state == TransformState.TRANSFORM_FAILED)
             {
                 Console.WriteLine("CSV转换失败/CSV conversion failed");

@@ -60,6 +60,7 @@ class Program
         else
         {
             Console.WriteLine($"用户程序文件上传失败/User Program File Upload Failed: {sc.GetDescription()}");
+            arm.Disconnect();
             return;
         }
 
@@ -75,19 +76,22 @@ class Program
             Console.WriteLine("6 - ConvertProgramPose（转换程序位姿点）");
             Console.WriteLine("0 - 运行所有/Run all code");
             Console.WriteLine("其他/Other - 退出/Exit");
-            // Non-numeric input returns at once, without deleting the uploaded program or
-            // disconnecting.
+            // Non-numeric input deletes the uploaded program, disconnects and exits.
             if (!int.TryParse(Console.ReadLine(), out int option))
             {
                 Console.WriteLine("输入无效，程序退出/Invalid input. Exiting program.");
+                arm.FileManager.Delete(destName, FileType.UserProgram);
+                arm.Disconnect();
                 return;
             }
 
             switch (option)
             {
                 case 0:
-                    // Run-all also returns without deleting the uploaded program or disconnecting.
+                    // Run-all then deletes the uploaded program and disconnects.
                     RunAll(controllerIP, useLocalProxy);
+                    arm.FileManager.Delete(destName, FileType.UserProgram);
+                    arm.Disconnect();
                     Console.WriteLine("按任意键退出/Press any key to exit...");
                     Console.ReadKey();
                     return;
@@ -123,15 +127,14 @@ class Program
                     break;
                 default:
                     Console.WriteLine("未知输入，程序退出/Unknown input. Program exiting.");
-                    // Only an unknown numeric option runs this cleanup: it deletes the uploaded
-                    // program and then disconnects.
+                    // An unknown numeric option deletes the uploaded program and then disconnects.
                     sc = arm.FileManager.Delete(destName, FileType.UserProgram);
                     if (sc == StatusCode.OK)
                         Console.WriteLine($"用户程序文件删除成功/User Program File Delete Success: {destName}");
                     else
                     {
                         Console.WriteLine($"用户程序文件删除失败/User Program File Delete Failed: {sc.GetDescription()}");
-                        // If the delete fails, the method returns before disconnecting.
+                        arm.Disconnect();
                         return;
                     }
 
