@@ -50,7 +50,7 @@ public static class Trajectories
             r.TrajectoryPrepared = false;
             return null;
         };
-        calls["rpc/motion_control/axis_group/prepareOfflineTrajectory"] = _ =>
+        calls["rpc/motion_control/axis_group/PrepareOfflineTrajectory"] = _ =>
         {
             if (r.Trajectory == null) throw new RpcError(AlarmService.NotFound);
             Ready(r);

@@ -75,7 +75,7 @@ namespace Lanvilia.IR.Trajectory
         {
             try
             {
-                const string methodName = "prepareOfflineTrajectory";
+                const string methodName = "PrepareOfflineTrajectory";
 
                 var request = new RestRequest($"/rpc/motion_control/axis_group/{methodName}", Method.Post)
                 {
