@@ -9,6 +9,7 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using Lanvilia.IR.Alarm;
+using Lanvilia.IR.Common;
 using Lanvilia.IR.CoordinateSystem;
 using Lanvilia.IR.Execution;
 using Lanvilia.IR.FileManager;
@@ -32,7 +33,7 @@ public class Arm : IDisposable
 	#region Member variables
 	private readonly string _controllerIp;
 	private Thread? _heartbeatThread = null;
-	private bool _manualMode = false;
+	private bool _heartbeatRunning = false;
 	private bool _isConnected = false;
 	private ISignals? _signals = null;
 	private IFileManager? _files = null;
@@ -84,7 +85,7 @@ public class Arm : IDisposable
 				int proxyPort = FindAvailablePort();
 
 				// 通过本地代理服务连接控制器
-				_webClient = new RestClient($"http://{"127.0.0.1"}:{proxyPort}");
+				_webClient = new RestClient($"http://127.0.0.1:{proxyPort}");
 
 				// 从当前目录和Tools目录下中查找代理服务可执行文件
 				string proxyServiceExecutable = FindProxyServiceExecutable();
@@ -120,11 +121,10 @@ public class Arm : IDisposable
 				_localProxyProc.Exited += (sender, args) =>
 				{
 					string errors = _localProxyProc.StandardError.ReadToEnd();
-					var exception = new InvalidOperationException(
+					throw new InvalidOperationException(
 						$"代理服务在发出就绪信号前退出！\n" +
 						$"退出代码: {_localProxyProc.ExitCode}\n" +
 						$"错误输出: {errors}");
-					throw exception;
 				};
 
 				// 添加进程退出钩子方法：
@@ -167,7 +167,7 @@ public class Arm : IDisposable
 			else
 			{
 				// 直接连接控制器
-				_webClient = new RestClient($"http://{controllerIP}:{5609}");
+				_webClient = new RestClient($"http://{controllerIP}:{Const.WEB_SERVICE_PORT}");
 			}
 
 			_controllerIp = controllerIP;
@@ -443,7 +443,7 @@ public class Arm : IDisposable
 	{
 		// Each call starts a new thread and stores it in _heartbeatThread, replacing the previous
 		// reference.
-		_manualMode = true;
+		_heartbeatRunning = true;
 		_heartbeatThread = new Thread(Heartbeat) { IsBackground = true };
 		_heartbeatThread.Start();
 	}
@@ -455,7 +455,7 @@ public class Arm : IDisposable
 	{
 		// Clearing the flag lets the loop exit at its next check. Join can block for up to one 2 s
 		// sleep plus a 5 s request timeout.
-		_manualMode = false;
+		_heartbeatRunning = false;
 		if (_heartbeatThread != null && _heartbeatThread.IsAlive)
 		{
 			_heartbeatThread.Join();
@@ -463,15 +463,15 @@ public class Arm : IDisposable
 	}
 
 	/// <summary>
-	/// Posts a heartbeat every 2 s while _manualMode is true. The first failed response or
-	/// exception ends the loop, and the finally block clears _manualMode, so AcquireAccess must be
+	/// Posts a heartbeat every 2 s while _heartbeatRunning is true. The first failed response or
+	/// exception ends the loop, and the finally block clears _heartbeatRunning, so AcquireAccess must be
 	/// called again to resume.
 	/// </summary>
 	private void Heartbeat()
 	{
 		try
 		{
-			while (_manualMode)
+			while (_heartbeatRunning)
 			{
 				var request = new RestRequest("/rpc/controller/PCSendHeartbeat", Method.Post);
 				// 增加请求超时时间为5秒
@@ -499,7 +499,7 @@ public class Arm : IDisposable
 		}
 		finally
 		{
-			_manualMode = false;
+			_heartbeatRunning = false;
 		}
 
 	}
@@ -1055,7 +1055,7 @@ public class Arm : IDisposable
 			if (disposing)
 			{
 				// 释放托管资源
-				_manualMode = false;
+				_heartbeatRunning = false;
 				Disconnect();
 				// Unsubscribing removes the static AppDomain events' references to this instance,
 				// which would otherwise keep it reachable.

@@ -29,15 +29,6 @@ namespace Lanvilia.IR
         }
     }
 
-    public class Param : Request { }
-    public class EmptyItem : Request { }
-    public class Param<T> : Request<T> { public Param(T data) : base(data) { } }
-    public class Data<T> : Request<T> { public Data(T data) : base(data) { } }
-    public class RpcValue<T> : Request<T> { public RpcValue(T data) : base(data) { } }
-    public class RpcParam<T> : Request<T> { public RpcParam(T data) : base(data) { } }
-    public class RpcArgs<T1, T2> : RpcParams<T1, T2> { public RpcArgs(T1 data1, T2 data2) : base(data1, data2) { } }
-    public class R<T1, T2> : RpcParams<T1, T2> { public R(T1 data1, T2 data2) : base(data1, data2) { } }
-
     /// <summary>
     /// Alarm service (port 5607) body: {"cmd": ..., "param": ...}, the POST form of its ?cmd= query.
     /// </summary>

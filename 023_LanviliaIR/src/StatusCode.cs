@@ -1,6 +1,7 @@
 using RestSharp;
 using System;
 using System.Reflection;
+using Lanvilia.IR.Common;
 
 namespace Lanvilia.IR
 {
@@ -229,7 +230,7 @@ namespace Lanvilia.IR
             {
                 // The alarm service listens on port 5607 of the controller; the request goes to
                 // its root path with the command carried in the query string.
-                string url = $"http://{controllerIp}:{5607}";
+                string url = $"http://{controllerIp}:{Const.ALARM_SERVICE_PORT}";
                 string resource = "";
                 using RestClient client = new RestClient(url);
                 RestRequest request = new RestRequest(resource);

@@ -1,3 +1,4 @@
+using Lanvilia.IR.Common;
 using Lanvilia.IR.Types;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -20,7 +21,7 @@ namespace Lanvilia.IR.Alarm
         public Alarm(Arm controller)
         {
             _controllerIP = controller.ControllerIP;
-            _webClient = new RestClient($"http://{_controllerIP}:5607");
+            _webClient = new RestClient($"http://{_controllerIP}:{Const.ALARM_SERVICE_PORT}");
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Lanvilia.IR.Common;
 using Lanvilia.IR.Types;
 using Newtonsoft.Json;
 using RestSharp;
@@ -11,7 +12,7 @@ namespace Lanvilia.IR.CoordinateSystem
     {
         private string _controllerIP;
         private RestClient _webClient;
-        private RestClient _webClient2;
+        private RestClient _webServiceClient;
 
         public CoordinateSystem(Arm controller)
         {
@@ -19,7 +20,7 @@ namespace Lanvilia.IR.CoordinateSystem
             _webClient = controller.WebClient;
             // The calculation service runs on a separate port of the same controller, so it gets
             // its own client instead of the shared WebClient.
-            _webClient2 = new RestClient("http://" + _controllerIP + ":5606");
+            _webServiceClient = new RestClient("http://" + _controllerIP + ":" + Const.CONTROLLER_WEB_SERVICE_PORT);
             
         }
 
@@ -320,7 +321,7 @@ namespace Lanvilia.IR.CoordinateSystem
 
                     RestRequest request = new RestRequest("uf_tf", Method.Post) { Timeout = TimeSpan.FromSeconds(5) };
                     request.AddJsonBody(compute);
-                    var response = _webClient2.Execute(request);
+                    var response = _webServiceClient.Execute(request);
                     dynamic result = JsonConvert.DeserializeObject(response.Content);
                     // The calculation service answers with its own statusCode, where 1000 means
                     // success. Its reply is not passed through CheckRpcResponse, so an empty or

@@ -37,11 +37,11 @@ namespace Lanvilia.IR.Execution
                 // caught and reported as status -255 with its message.
                 var request = new RestRequest("/rpc/interpreter/start", Method.Post)
                 {Timeout = TimeSpan.FromSeconds(5)};
-                var dataItem = new Data<string>(programName);
+                var dataItem = new Request<string>(programName);
                 // The value is wrapped twice, so the body serializes as
                 // {"data":{"data":programName}} (assuming the Data wrapper puts its value in one
                 // "data" field).
-                var apiItem = new Data<Data<string>>(dataItem);
+                var apiItem = new Request<Request<string>>(dataItem);
                 var json = JsonConvert.SerializeObject(apiItem);
                 request.AddParameter("application/json", json, ParameterType.RequestBody);
                 var response = _webClient.Execute(request);
@@ -87,8 +87,8 @@ namespace Lanvilia.IR.Execution
 
                 var request = new RestRequest("/rpc/interpreter/pause", Method.Post)
                 {Timeout = TimeSpan.FromSeconds(5)};
-                var dataItem = new Data<int>(id);
-                var apiItem = new Data<Data<int>>(dataItem);
+                var dataItem = new Request<int>(id);
+                var apiItem = new Request<Request<int>>(dataItem);
                 var json = JsonConvert.SerializeObject(apiItem);
                 request.AddParameter("application/json", json, ParameterType.RequestBody);
                 var response = _webClient.Execute(request);
@@ -128,8 +128,8 @@ namespace Lanvilia.IR.Execution
 
                 var request = new RestRequest("/rpc/interpreter/resume", Method.Post)
                 {Timeout = TimeSpan.FromSeconds(5)};
-                var dataItem = new Data<int>(id);
-                var apiItem = new Data<Data<int>>(dataItem);
+                var dataItem = new Request<int>(id);
+                var apiItem = new Request<Request<int>>(dataItem);
                 var json = JsonConvert.SerializeObject(apiItem);
                 request.AddParameter("application/json", json, ParameterType.RequestBody);
                 var response = _webClient.Execute(request);
@@ -170,8 +170,8 @@ namespace Lanvilia.IR.Execution
                 // Stopping is done through the interpreter's abort call.
                 var request = new RestRequest("/rpc/interpreter/abort", Method.Post)
                 {Timeout = TimeSpan.FromSeconds(5)};
-                var dataItem = new Data<int>(id);
-                var apiItem = new Data<Data<int>>(dataItem);
+                var dataItem = new Request<int>(id);
+                var apiItem = new Request<Request<int>>(dataItem);
                 var json = JsonConvert.SerializeObject(apiItem);
                 request.AddParameter("application/json", json, ParameterType.RequestBody);
                 var response = _webClient.Execute(request);
@@ -200,7 +200,7 @@ namespace Lanvilia.IR.Execution
                 // This is a POST with an empty JSON object as the body, not a GET.
                 var request = new RestRequest("/rpc/interpreter/getInterpreterStatus", Method.Post)
                 {Timeout = TimeSpan.FromSeconds(5)};
-                EmptyItem emptyItem = new EmptyItem();
+                Request emptyItem = new Request();
                 var json = JsonConvert.SerializeObject(emptyItem);
                 request.AddParameter("application/json", json, ParameterType.RequestBody);
                 var response = _webClient.Execute(request);
@@ -279,9 +279,8 @@ namespace Lanvilia.IR.Execution
                 // order.
                 var request = new RestRequest("/rpc/interpreter/execute", Method.Post)
                 {Timeout = TimeSpan.FromSeconds(5)};
-                var coreItems = listItem;
-                var dataItem = new Data<List<StringItem>>(coreItems);
-                var apiItem = new Data<Data<List<StringItem>>>(dataItem);
+                var dataItem = new Request<List<StringItem>>(listItem);
+                var apiItem = new Request<Request<List<StringItem>>>(dataItem);
                 var json = JsonConvert.SerializeObject(apiItem);
                 request.AddParameter("application/json", json, ParameterType.RequestBody);
                 var response = _webClient.Execute(request);

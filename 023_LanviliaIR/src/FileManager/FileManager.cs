@@ -15,7 +15,7 @@ namespace Lanvilia.IR.FileManager
 {
     class FileManager : IFileManager
     {
-        private const int Port = 5606;
+        private const int Port = Const.CONTROLLER_WEB_SERVICE_PORT;
         private const string Protocol = "http";
         private string controllerIP;
 

@@ -77,11 +77,11 @@ namespace Lanvilia.IR.Jogging
             {
                 // The body is built once and re-sent for every loop pass.
                 RestRequest request = new RestRequest("rpc/motion_control/axis_group/doContinuousManualMove", Method.Post) { Timeout = TimeSpan.FromSeconds(5) };
-                RpcValue<int> axis_id = new RpcValue<int>(1);
+                Request<int> axis_id = new Request<int>(1);
                 // Nine direction slots, one per axis: 0 holds still, 1 moves forward, 2 moves
                 // backward. An axis number of 0 or beyond 9 in either sign throws and ends the
                 // thread.
-                RpcValue<List<int>> direction_list = new RpcValue<List<int>>(new List<int>() { 0, 0, 0, 0, 0, 0, 0, 0, 0 });
+                Request<List<int>> direction_list = new Request<List<int>>(new List<int>() { 0, 0, 0, 0, 0, 0, 0, 0, 0 });
                 foreach (var axis in ajNums)
                 {
                     if (axis > 0)
@@ -96,7 +96,7 @@ namespace Lanvilia.IR.Jogging
                         direction_list.data[-axis - 1] = 2;
                     }
                 }
-                RpcParams<RpcValue<int>, RpcValue<List<int>>> body = new RpcParams<RpcValue<int>, RpcValue<List<int>>>(axis_id, direction_list);
+                RpcParams<Request<int>, Request<List<int>>> body = new RpcParams<Request<int>, Request<List<int>>>(axis_id, direction_list);
                 string text = JsonConvert.SerializeObject(body);
                 request.AddParameter("application/json", text, ParameterType.RequestBody);
                 // The request is repeated every 50 ms until Stop clears the flag; a failed call is
@@ -126,8 +126,8 @@ namespace Lanvilia.IR.Jogging
             try
             {
                 RestRequest request = new RestRequest("rpc/motion_control/axis_group/doStepManualMove", Method.Post) { Timeout = TimeSpan.FromSeconds(5) };
-                RpcValue<int> axis_id = new RpcValue<int>(1);
-                RpcValue<List<int>> direction_list = new RpcValue<List<int>>(new List<int>() { 0, 0, 0, 0, 0, 0, 0, 0, 0 });
+                Request<int> axis_id = new Request<int>(1);
+                Request<List<int>> direction_list = new Request<List<int>>(new List<int>() { 0, 0, 0, 0, 0, 0, 0, 0, 0 });
                 // Same direction encoding as the continuous case: +n gives 1 and -n gives 2 at
                 // index n-1.
                 if (ajNum > 0)
@@ -138,7 +138,7 @@ namespace Lanvilia.IR.Jogging
                 {
                     direction_list.data[-ajNum - 1] = 2;
                 }
-                RpcParams<RpcValue<int>, RpcValue<List<int>>> body = new RpcParams<RpcValue<int>, RpcValue<List<int>>>(axis_id, direction_list);
+                RpcParams<Request<int>, Request<List<int>>> body = new RpcParams<Request<int>, Request<List<int>>>(axis_id, direction_list);
                 string text = JsonConvert.SerializeObject(body);
                 request.AddParameter("application/json", text, ParameterType.RequestBody);
                 RestResponse response = _webClient.Execute(request);
@@ -169,7 +169,7 @@ namespace Lanvilia.IR.Jogging
                 //set joint step angle
                 RestRequest request = new RestRequest("rpc/motion_control/axis_group/setJointManualStep", Method.Post) { Timeout = TimeSpan.FromSeconds(5) };
                 // The one stepAngle is applied to all nine joints.
-                RpcParams<RpcValue<int>, RpcValue<List<double>>> body = new RpcParams<RpcValue<int>, RpcValue<List<double>>>(new RpcValue<int>(1), new RpcValue<List<double>>(new List<double> { stepAngle, stepAngle, stepAngle, stepAngle, stepAngle, stepAngle, stepAngle, stepAngle, stepAngle }));
+                RpcParams<Request<int>, Request<List<double>>> body = new RpcParams<Request<int>, Request<List<double>>>(new Request<int>(1), new Request<List<double>>(new List<double> { stepAngle, stepAngle, stepAngle, stepAngle, stepAngle, stepAngle, stepAngle, stepAngle, stepAngle }));
                 string text = JsonConvert.SerializeObject(body);
                 request.AddParameter("application/json", text, ParameterType.RequestBody);
                 RestResponse response = _webClient.Execute(request);
@@ -181,7 +181,7 @@ namespace Lanvilia.IR.Jogging
 
                 //set Cartesian position step length
                 request = new RestRequest("rpc/motion_control/axis_group/setCartesianManualStep", Method.Post) { Timeout = TimeSpan.FromSeconds(5) };
-                RpcParams<RpcValue<int>, RpcValue<double>> stepBody = new RpcParams<RpcValue<int>, RpcValue<double>>(new RpcValue<int>(1), new RpcValue<double>(stepLength));
+                RpcParams<Request<int>, Request<double>> stepBody = new RpcParams<Request<int>, Request<double>>(new Request<int>(1), new Request<double>(stepLength));
                 text = JsonConvert.SerializeObject(stepBody);
                 request.AddParameter("application/json", text, ParameterType.RequestBody);
                 response = _webClient.Execute(request);
@@ -195,7 +195,7 @@ namespace Lanvilia.IR.Jogging
                 request = new RestRequest("rpc/motion_control/axis_group/setOrientationManualStep", Method.Post) { Timeout = TimeSpan.FromSeconds(5) };
                 // The orientation step reuses stepAngle, so joint and orientation steps are always
                 // equal.
-                stepBody = new RpcParams<RpcValue<int>, RpcValue<double>>(new RpcValue<int>(1), new RpcValue<double>(stepAngle));
+                stepBody = new RpcParams<Request<int>, Request<double>>(new Request<int>(1), new Request<double>(stepAngle));
                 text = JsonConvert.SerializeObject(stepBody);
                 request.AddParameter("application/json", text, ParameterType.RequestBody);
                 response = _webClient.Execute(request);

@@ -309,7 +309,7 @@ namespace Lanvilia.IR.ProgramPoses
                     }
                     // The request body is the two request parts wrapped in R and serialized with
                     // Newtonsoft; the controller RPC reads it as raw JSON.
-                    var req = new R<ConvertCartToJointReq.Data1, ConvertCartToJointReq.Data2>(convReq.data1, convReq.data2);
+                    var req = new RpcParams<ConvertCartToJointReq.Data1, ConvertCartToJointReq.Data2>(convReq.data1, convReq.data2);
                     var jsonbody = JsonConvert.SerializeObject(req);
                     request.AddParameter("application/json", jsonbody, ParameterType.RequestBody);
 
@@ -342,7 +342,7 @@ namespace Lanvilia.IR.ProgramPoses
                     {
                         return (null, sc1);
                     }
-                    var req = new R<ConvertJointToCartReq.Data1, ConvertJointToCartReq.Data2>(convReq.data1, convReq.data2);
+                    var req = new RpcParams<ConvertJointToCartReq.Data1, ConvertJointToCartReq.Data2>(convReq.data1, convReq.data2);
                     var jsonbody = JsonConvert.SerializeObject(req);
                     request.AddParameter("application/json", jsonbody, ParameterType.RequestBody);
 

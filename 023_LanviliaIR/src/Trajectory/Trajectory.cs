@@ -1,4 +1,5 @@
 using System;
+using Lanvilia.IR.Common;
 using Lanvilia.IR.Types;
 using RestSharp;
 using Newtonsoft.Json;
@@ -10,14 +11,14 @@ namespace Lanvilia.IR.Trajectory
     {
         private string _controllerIP;
         private RestClient _webClient;
-        private RestClient _webClient2;
+        private RestClient _webServiceClient;
         /// <summary>
         /// Motion RPCs go through the controller's shared client; CSV conversion uses a separate
         /// client on port 5606 of the same host.
         /// </summary>
         public Trajectory(Arm controller)
         {
-            _webClient2 = new RestClient(string.Format("http://{0}:{1}", controller.ControllerIP, 5606));
+            _webServiceClient = new RestClient(string.Format("http://{0}:{1}", controller.ControllerIP, Const.CONTROLLER_WEB_SERVICE_PORT));
             _controllerIP = controller.ControllerIP;
             _webClient = controller.WebClient;
         }
@@ -151,7 +152,7 @@ namespace Lanvilia.IR.Trajectory
                     new RestRequest("lanvilia_sdk/transform_trajectory?file_name=" + Uri.EscapeDataString(fileName),
                         Method.Get);
 
-                var response = _webClient2.Execute(request);
+                var response = _webServiceClient.Execute(request);
                 // A transport failure or a non-2xx reply returns "FAILED", while the other
                 // failures return null as the name.
                 if (response is not { IsSuccessful: true })
@@ -194,7 +195,7 @@ namespace Lanvilia.IR.Trajectory
                     new RestRequest("lanvilia_sdk/check_trajectory_transform?file_name=" +
                                     Uri.EscapeDataString(fileName), Method.Get);
 
-                var response = _webClient2.Execute(request);
+                var response = _webServiceClient.Execute(request);
 
                 if (response is not { IsSuccessful: true })
                 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using R = Lanvilia.IR;
+using Lanvilia.IR.Types;
 using RestSharp;
 using Newtonsoft.Json;
 using Lanvilia.IR;
@@ -74,7 +74,7 @@ namespace Lanvilia.IR.Motion
             /// <summary>
             /// 获取负载辨识状态
             /// </summary>
-            public (R.Types.PayloadIdentifyState, StatusCode) GetPayloadIdentifyState()
+            public (PayloadIdentifyState, StatusCode) GetPayloadIdentifyState()
             {
                 try
                 {
@@ -99,19 +99,19 @@ namespace Lanvilia.IR.Motion
                     {
                         // WRONG_DATA doubles as the failure value, so callers must read the status
                         // code to tell a real state from an error.
-                        return (R.Types.PayloadIdentifyState.WRONG_DATA, res);
+                        return (PayloadIdentifyState.WRONG_DATA, res);
                     }
 
                   
                     // The raw value is cast straight to the enum, so a number with no matching
                     // member still passes through unchecked.
-                    R.Types.PayloadIdentifyState st = (R.Types.PayloadIdentifyState)queryStruct.param.result.data.data;
+                    PayloadIdentifyState st = (PayloadIdentifyState)queryStruct.param.result.data.data;
 
                     return (st, StatusCode.OK);
                 }
                 catch (System.Exception ex)
                 {
-                    return (R.Types.PayloadIdentifyState.WRONG_DATA, new StatusCode(-255, ex.Message));
+                    return (PayloadIdentifyState.WRONG_DATA, new StatusCode(-255, ex.Message));
                 }
             }
 
@@ -128,13 +128,13 @@ namespace Lanvilia.IR.Motion
                     };
 
 
-                    var p1 = new RpcParam<int>(1);
+                    var p1 = new Request<int>(1);
 
                     // Weight comes first and angle second; the controller reads them by position,
                     // so swapping them changes the request.
-                    var p2 = new RpcParam<List<double>>(new List<double>() { weight, angle });
+                    var p2 = new Request<List<double>>(new List<double>() { weight, angle });
 
-                    var a = new RpcArgs<RpcParam<int>, RpcParam<List<double>>>(p1, p2);
+                    var a = new RpcParams<Request<int>, Request<List<double>>>(p1, p2);
 
                     var jsonToSend = JsonConvert.SerializeObject(a);
 

@@ -19,7 +19,7 @@ namespace Lanvilia.IR.Motion
             try
             {
                 RestRequest request = new RestRequest(@"/rpc/controller/getDragSet", Method.Post) { Timeout = TimeSpan.FromSeconds(5), };
-                Param param = new Param();
+                Request param = new Request();
                 string jsonobj = JsonConvert.SerializeObject(param);
                 request.AddParameter("application/json", jsonobj, ParameterType.RequestBody); //AddJsonBody
 
@@ -58,7 +58,7 @@ namespace Lanvilia.IR.Motion
                 { Timeout = TimeSpan.FromSeconds(5) };
 
                 // Only the data part of the JSON form is sent, not the whole DragStatusJson.
-                Param<DragStatusJson.Data> param = new Param<DragStatusJson.Data>(dragStatus.ToJson().data);
+                Request<DragStatusJson.Data> param = new Request<DragStatusJson.Data>(dragStatus.ToJson().data);
                 string jsonobj = JsonConvert.SerializeObject(param);
                 request.AddParameter("application/json", jsonobj, ParameterType.RequestBody); //AddJsonBody
                 var response = _webClient.Execute(request);
@@ -89,10 +89,10 @@ namespace Lanvilia.IR.Motion
                 RestRequest request = new RestRequest(@"/rpc/controller/dragState", Method.Post)
                 { Timeout = TimeSpan.FromSeconds(5) };
 
-                Param<bool> param = new Param<bool>(dragState);
-                // The bool is nested inside a second Param, unlike SetDragSet, which passes its
-                // data object in a single Param.
-                Param<Param<bool>> _param = new Param<Param<bool>>(param);
+                Request<bool> param = new Request<bool>(dragState);
+                // The bool is nested inside a second Request, unlike SetDragSet, which passes its
+                // data object in a single Request.
+                Request<Request<bool>> _param = new Request<Request<bool>>(param);
                 string jsonobj = JsonConvert.SerializeObject(_param);
                 request.AddParameter("application/json", jsonobj, ParameterType.RequestBody); //AddJsonBody
                 var response = _webClient.Execute(request);
@@ -129,8 +129,8 @@ namespace Lanvilia.IR.Motion
                 // The argument is wrapped twice, so the body nests the value one level inside
                 // another param object; EnableDrag and GetPayloadById send their argument with the
                 // same nesting.
-                Param<int> param = new Param<int>(1);
-                Param<Param<int>> _param = new Param<Param<int>>(param);
+                Request<int> param = new Request<int>(1);
+                Request<Request<int>> _param = new Request<Request<int>>(param);
                 string jsonobj = JsonConvert.SerializeObject(_param);
                 request.AddParameter("application/json", jsonobj, ParameterType.RequestBody); //AddJsonBody
                 var response = _webClient.Execute(request);
@@ -200,8 +200,8 @@ namespace Lanvilia.IR.Motion
                 try
                 {
                     RestRequest request = new RestRequest(@"/rpc/motion_control/axis_group/getPayloadInfoById", Method.Post) { Timeout = TimeSpan.FromSeconds(5), };
-                    Param<int> param = new Param<int>(index);
-                    Param<Param<int>> _param = new Param<Param<int>>(param);
+                    Request<int> param = new Request<int>(index);
+                    Request<Request<int>> _param = new Request<Request<int>>(param);
                     string jsonobj = JsonConvert.SerializeObject(_param);
                     request.AddParameter("application/json", jsonobj, ParameterType.RequestBody); //AddJsonBody
 
