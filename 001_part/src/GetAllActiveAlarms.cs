@@ -32,10 +32,9 @@ public class GetAllActiveAlarms
         try
         {
             // 获取所有活动报警 / Get all active alarms
-            var (aliveAlarms, getAlarmsStatus) = arm.Alarm.GetAllActiveAlarms(LanguageType.Chinese);
+            (var aliveAlarms, status) = arm.Alarm.GetAllActiveAlarms(LanguageType.Chinese);
             // From here on, status holds the fetch result, and the finally block only overwrites
             // it when it is still OK.
-            status = getAlarmsStatus;
 
             if (status == StatusCode.OK)
             {

@@ -30,8 +30,7 @@ public class GetTopAlarm
         try
         {
             // 获取最严重报警 / Get the most severe alarm
-            var (topAlarm, getTopAlarmStatus) = arm.Alarm.GetTopAlarm();
-            status = getTopAlarmStatus;
+            (var topAlarm, status) = arm.Alarm.GetTopAlarm();
 
             if (status == StatusCode.OK)
             {
