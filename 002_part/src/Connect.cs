@@ -33,14 +33,14 @@ public class Connect
         }
         finally
         {
-            var ret2 = arm.Disconnect();
-            if (ret2 != StatusCode.OK)
+            var disconnectStatus = arm.Disconnect();
+            if (disconnectStatus != StatusCode.OK)
             {
-                Console.WriteLine(ret2.GetDescription());
+                Console.WriteLine(disconnectStatus.GetDescription());
                 // A disconnect failure is reported in the return value only when the main step
                 // succeeded, so the earlier error is never hidden.
                 if (ret == StatusCode.OK)
-                    ret = ret2;
+                    ret = disconnectStatus;
             }
         }
 

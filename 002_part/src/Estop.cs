@@ -41,14 +41,14 @@ public class Estop
         finally
         {
             //断开机器人连接
-            var ret2 = arm.Disconnect();
-            if (ret2 != StatusCode.OK)
+            var disconnectStatus = arm.Disconnect();
+            if (disconnectStatus != StatusCode.OK)
             {
-                Console.WriteLine(ret2.GetDescription());
+                Console.WriteLine(disconnectStatus.GetDescription());
                 // Keeps the first failure: a failed stop is not overwritten by a failed
                 // disconnect.
                 if (ret == StatusCode.OK)
-                    ret = ret2;
+                    ret = disconnectStatus;
             }
         }
 

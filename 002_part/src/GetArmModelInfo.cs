@@ -21,14 +21,14 @@ public class GetArmModelInfo
 
         try
         {
-            (var rModelInfo, ret) = arm.GetArmModelInfo();
+            (var modelInfo, ret) = arm.GetArmModelInfo();
             if (ret != StatusCode.OK)
             {
                 Console.WriteLine("Get Robot Model Failed: " + ret.GetDescription());
             }
             else
             {
-                Console.WriteLine("Model: " + rModelInfo);
+                Console.WriteLine("Model: " + modelInfo);
             }
         }
         catch (Exception ex)
@@ -39,13 +39,13 @@ public class GetArmModelInfo
         finally
         {
             //断开机器人连接
-            var ret2 = arm.Disconnect();
-            if (ret2 != StatusCode.OK)
+            var disconnectStatus = arm.Disconnect();
+            if (disconnectStatus != StatusCode.OK)
             {
-                Console.WriteLine(ret2.GetDescription());
+                Console.WriteLine(disconnectStatus.GetDescription());
                 // Only an OK result is replaced, so the caller sees the first error that happened.
                 if (ret == StatusCode.OK)
-                    ret = ret2;
+                    ret = disconnectStatus;
             }
         }
 

@@ -41,14 +41,14 @@ public class GetRobotState
         finally
         {
             //断开机器人连接
-            var ret2 = arm.Disconnect();
-            if (ret2 != StatusCode.OK)
+            var disconnectStatus = arm.Disconnect();
+            if (disconnectStatus != StatusCode.OK)
             {
-                Console.WriteLine(ret2.GetDescription());
+                Console.WriteLine(disconnectStatus.GetDescription());
                 // Only an OK result is replaced by the disconnect failure, so an earlier read
                 // error stays the one returned.
                 if (ret == StatusCode.OK)
-                    ret = ret2;
+                    ret = disconnectStatus;
             }
         }
 

@@ -69,13 +69,13 @@ public class ServoOperation
         finally
         {
             //断开机器人连接
-            var ret2 = arm.Disconnect();
-            if (ret2 != StatusCode.OK)
+            var disconnectStatus = arm.Disconnect();
+            if (disconnectStatus != StatusCode.OK)
             {
-                Console.WriteLine(ret2.GetDescription());
+                Console.WriteLine(disconnectStatus.GetDescription());
                 // The disconnect failure is returned only if the last servo step succeeded.
                 if (ret == StatusCode.OK)
-                    ret = ret2;
+                    ret = disconnectStatus;
             }
         }
 

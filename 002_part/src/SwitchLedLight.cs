@@ -53,13 +53,13 @@ public class SwitchLedLight
         finally
         {
             //断开机器人连接
-            var ret2 = arm.Disconnect();
-            if (ret2 != StatusCode.OK)
+            var disconnectStatus = arm.Disconnect();
+            if (disconnectStatus != StatusCode.OK)
             {
-                Console.WriteLine(ret2.GetDescription());
+                Console.WriteLine(disconnectStatus.GetDescription());
                 // A disconnect failure is returned only after a successful switch-on.
                 if (ret == StatusCode.OK)
-                    ret = ret2;
+                    ret = disconnectStatus;
             }
         }
 
