@@ -94,38 +94,38 @@ class Program
     {
         StatusCode result = StatusCode.OK;
         List<string> errors = new List<string>(); // 用于记录运行错误的函数
-        int tCnt = 0;
-        int eCnt = 0;
+        int runCount = 0;
+        int errorCount = 0;
 
         // 按顺序运行所有函数
         Console.WriteLine("按顺序运行所有函数/Run all functions in order:");
 
         // 运行1
         result = TFCoordinateTest.Run(controllerIP, useLocalProxy);
-        // tCnt counts tests run, not tests passed; with one failure the summary reads 2 run, 1
+        // runCount counts tests run, not tests passed; with one failure the summary reads 2 run, 1
         // error.
-        tCnt++;
+        runCount++;
         if (result != StatusCode.OK)
         {
             // Each failing test adds one line with the description of its status code, printed
             // after both tests finish.
             errors.Add("TF坐标系完整测试/TFCoordinateTest: " + result.GetDescription());
-            eCnt++;
+            errorCount++;
         }
 
         // 运行2
         result = UFCoordinateTest.Run(controllerIP, useLocalProxy);
-        tCnt++;
+        runCount++;
         if (result != StatusCode.OK)
         {
             errors.Add("UF坐标系完整测试/UFCoordinateTest: " + result.GetDescription());
-            eCnt++;
+            errorCount++;
         }
 
         // 汇总运行结果
-        Console.WriteLine($"运行所有函数完成，共运行 {tCnt} 个函数，错误 {eCnt} 个");
-        Console.WriteLine($"All functions have been executed. A total of {tCnt} functions were run, with {eCnt} errors.");
-        if (eCnt > 0)
+        Console.WriteLine($"运行所有函数完成，共运行 {runCount} 个函数，错误 {errorCount} 个");
+        Console.WriteLine($"All functions have been executed. A total of {runCount} functions were run, with {errorCount} errors.");
+        if (errorCount > 0)
         {
             Console.WriteLine("运行错误函数列表：");
             Console.WriteLine("List of functions with errors:");
