@@ -96,15 +96,15 @@ public class ExecuteBasScript
         }
         finally
         {
-            var discstatus = arm.Disconnect();
+            var disconnectStatus = arm.Disconnect();
 
-            if (discstatus != StatusCode.OK)
+            if (disconnectStatus != StatusCode.OK)
             {
-                Console.WriteLine(discstatus.GetDescription());
+                Console.WriteLine(disconnectStatus.GetDescription());
                 // A disconnect error is printed, but it never hides an earlier failure. It only
                 // becomes the result when everything before it succeeded.
                 if (status == StatusCode.OK)
-                    status = discstatus;
+                    status = disconnectStatus;
             }
         }
         return status;

@@ -69,8 +69,7 @@ public class ProgramExecution
 
             // The status comes back alongside the dictionary. programs is read only when that
             // status is OK.
-            var (programs, runninginfostatus) = arm.Execution.AllRunningPrograms();
-            status = runninginfostatus;
+            (var programs, status) = arm.Execution.AllRunningPrograms();
             if (status == StatusCode.OK)
             {
                 Console.WriteLine("获取运行程序列表成功/Get Running Programs List Success");
@@ -152,13 +151,13 @@ public class ProgramExecution
         }
         finally
         {
-            var discstatus = arm.Disconnect();
+            var disconnectStatus = arm.Disconnect();
 
-            if (discstatus != StatusCode.OK)
+            if (disconnectStatus != StatusCode.OK)
             {
-                Console.WriteLine(discstatus.GetDescription());
+                Console.WriteLine(disconnectStatus.GetDescription());
                 if (status == StatusCode.OK)
-                    status = discstatus;
+                    status = disconnectStatus;
             }
         }
         return status;
@@ -191,7 +190,6 @@ public class ProgramExecution
         // the same wherever the program runs, so the folder must exist on the machine that runs
         // it.
         var testFilesDir = Path.Combine(currentDir, "test_files");
-        var fullPath = Path.Combine(testFilesDir, fileName);
-        return fullPath;
+        return Path.Combine(testFilesDir, fileName);
     }
 }
