@@ -31,8 +31,7 @@ public class CallService
                 { "b", 2 }
             };
             
-            var (value, ret) = extension.CallService("MathService", "add", parameters);
-            result = ret;
+            (var value, result) = extension.CallService("MathService", "add", parameters);
             
             // The printed operands are fixed text rather than read from parameters, so editing the
             // dictionary means editing these lines as well.

@@ -24,8 +24,7 @@ public class Get
             
             // The result is unpacked as a (value, status) pair; value is printed only when the
             // status is OK.
-            var (value, ret) = extension.Get("MathService");
-            result = ret;
+            (var value, result) = extension.Get("MathService");
             
             if (result == StatusCode.OK)
             {

@@ -23,8 +23,7 @@ public class GetList
         {
             IExtension extension = new Extension(controllerIP);
 
-            var (value, ret) = extension.GetList();
-            result = ret;
+            (var value, result) = extension.GetList();
             
             if (result == StatusCode.OK)
                 {

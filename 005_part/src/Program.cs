@@ -55,13 +55,13 @@ class Program
 
             // Non-numeric input ends the program, while numbers outside 0 to 4 reach the default
             // case and exit as well.
-            if (!int.TryParse(Console.ReadLine(), out int selecte))
+            if (!int.TryParse(Console.ReadLine(), out int choice))
             {
                 Console.WriteLine("输入无效，程序退出/Invalid input. Exiting program.");
                 break;
             }
 
-            switch (selecte)
+            switch (choice)
             {
                 case 0:
                     // Run all is a final action: the program waits for a key and returns instead
