@@ -21,10 +21,7 @@ public partial class Test
             return;
         }
 
-        Task<long> threadTask = Task.Factory.StartNew(() => FactorialOf(n));
-        await threadTask;
-        // The await has finished the task, so Result does not block here.
-        long result = threadTask.Result;
+        long result = await Task.Factory.StartNew(() => FactorialOf(n));
         Console.WriteLine($"The factorial of {n} is {result}.");
     }
 }
