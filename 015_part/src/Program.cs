@@ -5,7 +5,7 @@ public class Test
 {
     public async static Task Main()
     {
-        Lanvilia.IR.Arm arm = new Lanvilia.IR.Arm("127.0.0.1", false);
+        Arm arm = new Arm("127.0.0.1", false);
         // Connects directly (no local proxy) to a controller on this same machine.
         StatusCode statuscode = await arm.Connect();
 
