@@ -77,8 +77,7 @@ public class BlockProgramOperations
             }
 
             // 3. 搜索积木块程序文件 / Search block program file
-            List<string> searchResult = new List<string>();
-            (searchResult, statusCode) = arm.FileManager.Search(testFileName);
+            (List<string> searchResult, statusCode) = arm.FileManager.Search(testFileName);
             // The same bare name is used as the search term, so the count can include any other
             // controller file whose name matches it.
             if (statusCode == StatusCode.OK)
@@ -156,9 +155,8 @@ public class BlockProgramOperations
         // 获取源文件所在目录下的 test_files 路径，用于存放测试文件
         string testFilesDir = Path.Combine(currentDir, "test_files");
         //测试文件路径
-        string fullPath = Path.Combine(testFilesDir, fileName);
         // For "download" this yields <source dir>/test_files/download; the path is built from the
         // compile-time source location, not the run directory.
-        return fullPath;
+        return Path.Combine(testFilesDir, fileName);
     }
 }

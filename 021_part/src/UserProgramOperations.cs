@@ -75,8 +75,7 @@ public class UserProgramOperations
             }
 
             // 3. 搜索用户程序文件 / Search user program file
-            List<string> searchResult = new List<string>();
-            (searchResult, statusCode) = arm.FileManager.Search(testFileName);
+            (List<string> searchResult, statusCode) = arm.FileManager.Search(testFileName);
             if (statusCode == StatusCode.OK)
             {
                 Console.WriteLine("用户程序文件搜索成功/User Program File Search Success");
@@ -151,9 +150,8 @@ public class UserProgramOperations
         // 获取源文件所在目录下的 test_files 路径，用于存放测试文件
         string testFilesDir = Path.Combine(currentDir, "test_files");
         //测试文件路径
-        string fullPath = Path.Combine(testFilesDir, fileName);
         // For "download" this yields <source dir>/test_files/download, based on the compile-time
         // source location.
-        return fullPath;
+        return Path.Combine(testFilesDir, fileName);
     }
 }
