@@ -48,13 +48,13 @@ public class AddProgramPose
         finally
         {
             // 断开连接 / Disconnect
-            StatusCode sc_ = arm.Disconnect();
-            if (sc_ != StatusCode.OK)
+            StatusCode disconnectStatus = arm.Disconnect();
+            if (disconnectStatus != StatusCode.OK)
             {
-                Console.WriteLine(sc_.GetDescription());
+                Console.WriteLine(disconnectStatus.GetDescription());
                 // A disconnect failure is reported only when the pose operation itself succeeded;
                 // an earlier error code is kept.
-                if (sc == StatusCode.OK) sc = sc_;
+                if (sc == StatusCode.OK) sc = disconnectStatus;
             }
         }
 

@@ -56,13 +56,13 @@ public class ConvertProgramPose
         finally
         {
             // 断开连接 / Disconnect
-            StatusCode sc_ = arm.Disconnect();
-            if (sc_ != StatusCode.OK)
+            StatusCode disconnectStatus = arm.Disconnect();
+            if (disconnectStatus != StatusCode.OK)
             {
-                Console.WriteLine(sc_.GetDescription());
+                Console.WriteLine(disconnectStatus.GetDescription());
                 // Disconnect errors override the result only when everything before them
                 // succeeded.
-                if (sc == StatusCode.OK) sc = sc_;
+                if (sc == StatusCode.OK) sc = disconnectStatus;
             }
         }
 

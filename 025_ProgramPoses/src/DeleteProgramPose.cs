@@ -42,13 +42,13 @@ public class DeleteProgramPose
         finally
         {
             // 断开连接 / Disconnect
-            StatusCode sc_ = arm.Disconnect();
-            if (sc_ != StatusCode.OK)
+            StatusCode disconnectStatus = arm.Disconnect();
+            if (disconnectStatus != StatusCode.OK)
             {
-                Console.WriteLine(sc_.GetDescription());
+                Console.WriteLine(disconnectStatus.GetDescription());
                 // Keep the delete result if it already failed; otherwise surface the disconnect
                 // error.
-                if (sc == StatusCode.OK) sc = sc_;
+                if (sc == StatusCode.OK) sc = disconnectStatus;
             }
         }
 

@@ -27,8 +27,7 @@ public class ReadAllProgramPoses
             string project = "test_prog";
 
             // 读取所有位姿点 / Read all poses
-            var (poses, readResult) = arm.ProgramPoses.ReadAllPoses(project);
-            sc = readResult;
+            (var poses, sc) = arm.ProgramPoses.ReadAllPoses(project);
             if (sc == StatusCode.OK)
             {
                 Console.WriteLine("读取所有程序位姿点成功/Read All Program Poses Success");
@@ -54,12 +53,12 @@ public class ReadAllProgramPoses
         finally
         {
             // 断开连接 / Disconnect
-            StatusCode sc_ = arm.Disconnect();
-            if (sc_ != StatusCode.OK)
+            StatusCode disconnectStatus = arm.Disconnect();
+            if (disconnectStatus != StatusCode.OK)
             {
-                Console.WriteLine(sc_.GetDescription());
+                Console.WriteLine(disconnectStatus.GetDescription());
                 // A disconnect error is reported only if the read itself succeeded.
-                if (sc == StatusCode.OK) sc = sc_;
+                if (sc == StatusCode.OK) sc = disconnectStatus;
             }
         }
 

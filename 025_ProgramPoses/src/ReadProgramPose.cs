@@ -29,10 +29,9 @@ public class ReadProgramPose
             // existing in the uploaded test program.
             int index = 1;
 
-            var (pose, readResult) = arm.ProgramPoses.Read(project, index);
             // The read status becomes the return value before disconnecting, so a disconnect error
             // replaces it only when it is OK.
-            sc = readResult;
+            (var pose, sc) = arm.ProgramPoses.Read(project, index);
             if (sc == StatusCode.OK)
             {
                 Console.WriteLine("读取程序位姿点成功/Read Program Pose Success");
@@ -52,11 +51,11 @@ public class ReadProgramPose
         finally
         {
             // 断开连接 / Disconnect
-            StatusCode sc_ = arm.Disconnect();
-            if (sc_ != StatusCode.OK)
+            StatusCode disconnectStatus = arm.Disconnect();
+            if (disconnectStatus != StatusCode.OK)
             {
-                Console.WriteLine(sc_.GetDescription());
-                if (sc == StatusCode.OK) sc = sc_;
+                Console.WriteLine(disconnectStatus.GetDescription());
+                if (sc == StatusCode.OK) sc = disconnectStatus;
             }
         }
 

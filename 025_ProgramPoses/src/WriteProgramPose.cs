@@ -45,12 +45,12 @@ public class WriteProgramPose
         finally
         {
             // 断开连接 / Disconnect
-            StatusCode sc_ = arm.Disconnect();
-            if (sc_ != StatusCode.OK)
+            StatusCode disconnectStatus = arm.Disconnect();
+            if (disconnectStatus != StatusCode.OK)
             {
-                Console.WriteLine(sc_.GetDescription());
+                Console.WriteLine(disconnectStatus.GetDescription());
                 // A disconnect error replaces the result only when the write itself succeeded.
-                if (sc == StatusCode.OK) sc = sc_;
+                if (sc == StatusCode.OK) sc = disconnectStatus;
             }
         }
 

@@ -45,9 +45,9 @@ class Program
         // This connection is used only to upload and later delete the test program; each example
         // opens its own separate connection.
         Arm arm = new(controllerIP, useLocalProxy);
-        StatusCode sc_ = arm.ConnectSync();
-        Console.WriteLine(sc_ != StatusCode.OK ? sc_.GetDescription() : "连接成功/Successfully connected.");
-        if (sc_ != StatusCode.OK) return;
+        StatusCode connectionStatus = arm.ConnectSync();
+        Console.WriteLine(connectionStatus != StatusCode.OK ? connectionStatus.GetDescription() : "连接成功/Successfully connected.");
+        if (connectionStatus != StatusCode.OK) return;
 
         // The file is found next to this source file, not next to the built executable.
         string path = GetTestFilePath("test_prog.xml");
@@ -139,11 +139,11 @@ class Program
                     }
 
                     // 断开连接 / Disconnect
-                    sc_ = arm.Disconnect();
-                    if (sc_ != StatusCode.OK)
+                    connectionStatus = arm.Disconnect();
+                    if (connectionStatus != StatusCode.OK)
                     {
-                        Console.WriteLine(sc_.GetDescription());
-                        if (sc == StatusCode.OK) sc = sc_;
+                        Console.WriteLine(connectionStatus.GetDescription());
+                        if (sc == StatusCode.OK) sc = connectionStatus;
                     }
                     return;
             }
