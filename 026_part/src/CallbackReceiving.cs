@@ -16,7 +16,7 @@ public class CallbackReceiving
     {
         // Both the arm connection and the subscription socket are opened here and closed in the
         // finally block, so each run releases both even when a subscribe or receive step throws.
-        Lanvilia.IR.Arm arm = new Lanvilia.IR.Arm(controllerIP, useLocalProxy);
+        IR.Arm arm = new IR.Arm(controllerIP, useLocalProxy);
         var result = arm.ConnectSync();
         // A failed connect is only printed; the subscription steps still run, and any failure
         // there lands in the catch and returns OtherReason.
@@ -101,12 +101,12 @@ public class CallbackReceiving
             // already fixed by the try or catch; a failed arm disconnect is only printed. The
             // socket is closed here too unless the callback closed it already.
             subPub?.Disconnect().Wait();
-            var res = arm.Disconnect();
-            if (res != IR.StatusCode.OK)
+            var disconnectStatus = arm.Disconnect();
+            if (disconnectStatus != IR.StatusCode.OK)
             {
-                Console.WriteLine(res.GetDescription());
+                Console.WriteLine(disconnectStatus.GetDescription());
                 if (result == IR.StatusCode.OK)
-                    result = res;
+                    result = disconnectStatus;
             }
         }
     }

@@ -14,7 +14,7 @@ public class PollingReceiving
     /// <returns>执行状态（Execution Status）</returns>
     public static IR.StatusCode Run(string controllerIP, bool useLocalProxy = true)
     {
-        Lanvilia.IR.Arm arm = new Lanvilia.IR.Arm(controllerIP, useLocalProxy);
+        IR.Arm arm = new IR.Arm(controllerIP, useLocalProxy);
         // As in callback mode, a failed connect is printed but not returned, and later failures
         // surface through the catch.
         var result = arm.ConnectSync();
@@ -106,12 +106,12 @@ public class PollingReceiving
             // Any status assigned here is discarded, since the returned value is already set by
             // the try or catch. The socket is closed here too unless polling closed it already.
             subPub?.Disconnect().Wait();
-            var res = arm.Disconnect();
-            if (res != IR.StatusCode.OK)
+            var disconnectStatus = arm.Disconnect();
+            if (disconnectStatus != IR.StatusCode.OK)
             {
-                Console.WriteLine(res.GetDescription());
+                Console.WriteLine(disconnectStatus.GetDescription());
                 if (result == IR.StatusCode.OK)
-                    result = res;
+                    result = disconnectStatus;
             }
         }
     }
