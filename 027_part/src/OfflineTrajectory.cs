@@ -84,8 +84,7 @@ public class OfflineTrajectory
             // sleep, about 30 polls fit before a timeout.
             do
             {
-                var (currentState, checkStatus) = robotArm.Trajectory.CheckTransformStatus(Path.GetFileName(trajFileName));
-                state = currentState;
+                (state, var checkStatus) = robotArm.Trajectory.CheckTransformStatus(Path.GetFileName(trajFileName));
                 if (checkStatus != StatusCode.OK)
                 {
                     Console.WriteLine("检查转换状态失败/Check transform status failed: " + checkStatus.GetDescription());
@@ -237,8 +236,6 @@ public class OfflineTrajectory
         
         // 构建指向项目内test_files文件夹的路径
         var testFilesDir = Path.Combine(currentDir, "test_files");
-        var filePath = Path.Combine(testFilesDir, fileName);
-            
-        return filePath;
+        return Path.Combine(testFilesDir, fileName);
     }
 }
