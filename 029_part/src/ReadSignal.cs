@@ -11,15 +11,15 @@ public class ReadSignal
     public static StatusCode Run(string controllerIP, bool useLocalProxy = true)
     {
         // 创建Arm实例并连接机器人/Create Arm instance and connect to robot
-        Lanvilia.IR.Arm arm = new Lanvilia.IR.Arm(controllerIP, useLocalProxy);
-        StatusCode statusConnect = arm.ConnectSync();
-        Console.WriteLine(statusConnect == StatusCode.OK ? "连接成功/Successfully connected." : statusConnect.GetDescription());
+        Arm arm = new Arm(controllerIP, useLocalProxy);
+        StatusCode status = arm.ConnectSync();
+        Console.WriteLine(status == StatusCode.OK ? "连接成功/Successfully connected." : status.GetDescription());
 
         // A failed connection returns before the try block, so Disconnect is never called on an
         // arm that did not connect.
-        if (statusConnect != StatusCode.OK)
+        if (status != StatusCode.OK)
         {
-            return statusConnect;
+            return status;
         }
 
         try
@@ -28,11 +28,10 @@ public class ReadSignal
             SignalType signalType = SignalType.DI;
             int signalIndex = 1;
 
-            var (value, result) = arm.Signals.Read(signalType, signalIndex);
-            // The read result becomes the method's status so a read failure is reported even when
+            (var value, status) = arm.Signals.Read(signalType, signalIndex);
+            // The read status becomes the method's status so a read failure is reported even when
             // disconnecting succeeds.
-            statusConnect = result;
-            if (result == StatusCode.OK)
+            if (status == StatusCode.OK)
             {
                 Console.WriteLine("读取IO信号成功/Read Signal Success");
                 Console.WriteLine($"{signalType}：{signalIndex} 的值为/has value {value}");
@@ -41,13 +40,13 @@ public class ReadSignal
             }
             else
             {
-                Console.WriteLine("读取IO信号失败/Read Signal Failed: " + result.GetDescription());
+                Console.WriteLine("读取IO信号失败/Read Signal Failed: " + status.GetDescription());
             }
         }
         catch (Exception ex)
         {
             Console.WriteLine($"执行过程中发生异常/Exception occurred during execution: {ex.Message}");
-            statusConnect = StatusCode.OtherReason;
+            status = StatusCode.OtherReason;
         }
         finally
         {
@@ -57,10 +56,10 @@ public class ReadSignal
                 Console.WriteLine(statusDisconnect.GetDescription());
                 // A disconnect failure is reported only when nothing failed earlier, so the
                 // original read or exception status is not masked.
-                if (statusConnect == StatusCode.OK) statusConnect = statusDisconnect;
+                if (status == StatusCode.OK) status = statusDisconnect;
             }
         }
 
-        return statusConnect;
+        return status;
     }
 }

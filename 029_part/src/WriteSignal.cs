@@ -11,15 +11,15 @@ public class WriteSignal
     public static StatusCode Run(string controllerIP, bool useLocalProxy = true)
     {
         // 创建Arm实例并连接机器人/Create Arm instance and connect to robot
-        Lanvilia.IR.Arm arm = new Lanvilia.IR.Arm(controllerIP, useLocalProxy);
-        StatusCode statusConnect = arm.ConnectSync();
-        Console.WriteLine(statusConnect == StatusCode.OK ? "连接成功/Successfully connected." : statusConnect.GetDescription());
+        Arm arm = new Arm(controllerIP, useLocalProxy);
+        StatusCode status = arm.ConnectSync();
+        Console.WriteLine(status == StatusCode.OK ? "连接成功/Successfully connected." : status.GetDescription());
 
         // A failed connection returns before the try block, so Disconnect is never called on an
         // arm that did not connect.
-        if (statusConnect != StatusCode.OK)
+        if (status != StatusCode.OK)
         {
-            return statusConnect;
+            return status;
         }
 
         try
@@ -29,11 +29,10 @@ public class WriteSignal
             int signalIndex = 1;
             int value = 1;
 
-            StatusCode result = arm.Signals.Write(signalType, signalIndex, value);
-            // The write result becomes the method's status so a write failure is reported even
+            status = arm.Signals.Write(signalType, signalIndex, value);
+            // The write status becomes the method's status so a write failure is reported even
             // when disconnecting succeeds.
-            statusConnect = result;
-            if (result == StatusCode.OK)
+            if (status == StatusCode.OK)
             {
                 Console.WriteLine("写入IO信号成功/Write Signal Success");
                 Console.WriteLine($"{signalType}：{signalIndex} 设置为/set to value {value}");
@@ -43,13 +42,13 @@ public class WriteSignal
             }
             else
             {
-                Console.WriteLine("写入IO信号失败/Write Signal Failed: " + result.GetDescription());
+                Console.WriteLine("写入IO信号失败/Write Signal Failed: " + status.GetDescription());
             }
         }
         catch (Exception ex)
         {
             Console.WriteLine($"执行过程中发生异常/Exception occurred during execution: {ex.Message}");
-            statusConnect = StatusCode.OtherReason;
+            status = StatusCode.OtherReason;
         }
         finally
         {
@@ -59,10 +58,10 @@ public class WriteSignal
                 Console.WriteLine(statusDisconnect.GetDescription());
                 // A disconnect failure is reported only when nothing failed earlier, so the
                 // original write or exception status is not masked.
-                if (statusConnect == StatusCode.OK) statusConnect = statusDisconnect;
+                if (status == StatusCode.OK) status = statusDisconnect;
             }
         }
 
-        return statusConnect;
+        return status;
     }
 }
