@@ -5,10 +5,10 @@ using Newtonsoft.Json.Linq;
 using Xunit;
 using Jobs = Poses;
 
-/// <summary>025_ProgramPoses: pose jobs on test_prog, uploaded first as the program does.</summary>
+/// <summary>ProgramPoses: pose jobs on test_prog, uploaded first as the program does.</summary>
 public class ProgramPoseTests : StandInTest
 {
-    private static readonly string TestProgram = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../025_ProgramPoses/src/ProgramPoses/test_files/test_prog.xml"));
+    private static readonly string TestProgram = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../ProgramPoses/src/ProgramPoses/test_files/test_prog.xml"));
     private readonly Arm arm = new(IP, false);
 
     public ProgramPoseTests()
