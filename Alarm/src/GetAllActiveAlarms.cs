@@ -11,9 +11,7 @@ public class GetAllActiveAlarms
         try
         {
             // Create an A1xRemoteClient instance for remote communication
-            bool localProxy = useLocalProxy;
-            string endpointURL = controllerIP;
-            using var client = new A1xRemoteClient(endpointURL: endpointURL, callFromLocalProxyServer: localProxy);
+            using var client = new A1xRemoteClient(endpointURL: controllerIP, callFromLocalProxyServer: useLocalProxy);
             // Subscribe to CommunicationEventInfo for logging
             client.CommunicationEventInfo += (_, info) => Console.WriteLine($"{info.Action}, {info.Message}");
             var alarmProxy = client.Alarms();

@@ -15,11 +15,9 @@ public class GetTopAlarm
         try
         {
             // Create an A1xRemoteClient instance for remote communication
-            bool localProxy = useLocalProxy;
-            string endpointURL = controllerIP;
             // The using declaration disposes the client when Run returns, after the key-press
             // wait.
-            using var client = new A1xRemoteClient(endpointURL: endpointURL, callFromLocalProxyServer: localProxy);
+            using var client = new A1xRemoteClient(endpointURL: controllerIP, callFromLocalProxyServer: useLocalProxy);
             // Subscribe to CommunicationEventInfo for logging
             client.CommunicationEventInfo += (_, info) => Console.WriteLine($"{info.Action}, {info.Message}");
             var alarmProxy = client.Alarms();

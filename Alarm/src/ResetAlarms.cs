@@ -10,17 +10,14 @@ public class ResetAlarms
         try
         {
             // Create an A1xRemoteClient instance for remote communication
-            bool localProxy = useLocalProxy;
-            string endpointURL = controllerIP;
-            using var client = new A1xRemoteClient(endpointURL: endpointURL, callFromLocalProxyServer: localProxy);
+            using var client = new A1xRemoteClient(endpointURL: controllerIP, callFromLocalProxyServer: useLocalProxy);
             // Subscribe to CommunicationEventInfo for logging
             client.CommunicationEventInfo += (_, info) => Console.WriteLine($"{info.Action}, {info.Message}");
             var alarmProxy = client.Alarms();
             // The top alarm is read before resetting, though the value is not used afterwards.
             var topalarm = alarmProxy.GetTop();
             // The reset status is returned, so a refused reset is reported to the caller.
-            var statuscode1 = alarmProxy.Reset();
-            return statuscode1;
+            return alarmProxy.Reset();
         }
 
         catch (Exception ex)
