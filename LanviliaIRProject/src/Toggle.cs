@@ -13,8 +13,7 @@ namespace Lanvilia.IR.Project
             using var client = ProxyFactory.CreateInstance<ICrossCompile>(controllerIP, useLocalProxy);
 
             // The status code is passed back unchanged to the caller.
-            var statusCode = client.ToogleServiceState("CN_CrossCompile_Example_A0iPlugin");
-            return statusCode;
+            return client.ToogleServiceState("CN_CrossCompile_Example_A0iPlugin");
         }
     }
 }
