@@ -28,7 +28,7 @@ public class AddProgramPose
         var prognoPose = new PositionValue(X:null, Y:null, Z:null, A:null, B:null, C:null);
         var ecustomframe = new TPValue(X:null, Y:null, Z:null, A:null, B:null, C:null);
         var etoolframe = new TPValue(X:null, Y:null, Z:null, A:null, B:null, C:null);
-        var eExternaLf = new TPValue(X:null, Y:null, Z:null, A:null, B:null, C:null);
+        var eExternalFrame = new TPValue(X:null, Y:null, Z:null, A:null, B:null, C:null);
         // The same all-zero value is passed twice in the constructor call below, once for each of
         // two position slots.
         var DefaultPosition = new TPValue(X: 0, Y: 0, Z: 0, A: 0, B: 0, C: 0);
@@ -38,7 +38,7 @@ public class AddProgramPose
         var config_flags = new List<int>();
         // Creating a point value will set a default position and all zeros. Set null attributes to default
         var pointvalue = new ProgramPointValue(id: 2, pp_type, null, null, null, null, null, null, null, null, data_type, extjpos, false,
-            false, etool, config_flags, ecustomframe, 0, etoolframe, eExternaLf, false, DefaultPosition, DefaultPosition, probotPose, prognoPose);
+            false, etool, config_flags, ecustomframe, 0, etoolframe, eExternalFrame, false, DefaultPosition, DefaultPosition, probotPose, prognoPose);
         // The type names program 0, while the point id 2 is set inside the value above.
         var pointtype = new ProgramPointType(id: 0, name: "Program 0");
 

@@ -28,7 +28,7 @@ public class WriteProgramPose
         // the position changes on the controller.
         var ecustomframe = new TPValue(X: null, Y: null, Z: null, A: null, B: null, C: null);
         var etoolframe = new TPValue(X: null, Y: null, Z: null, A: null, B: null, C: null);
-        var eExternaLf = new TPValue(X: null, Y: null, Z: null, A: null, B: null, C: null);
+        var eExternalFrame = new TPValue(X: null, Y: null, Z: null, A: null, B: null, C: null);
         var DefaultPosition = new TPValue(X: 0, Y: 0, Z: 0, A: 0, B: 0, C: 0);
 
         var pp_type = Lanvilia.IR.ProgrampointType.Prog_Float; // Has to be Prog_Float or Prog_Abs, remember data_type to be Prog_Abs to make it work
@@ -36,7 +36,7 @@ public class WriteProgramPose
         var config_flags = new List<int>();
         // Creating a point value will set a default position and all zeros. Set null attributes to default
         var pointvalue = new ProgramPointValue(id: 2, pp_type, null, null, null, null, null, null, null, null, data_type, extjpos, false,
-            false, etool, config_flags, ecustomframe, 0, etoolframe, eExternaLf, false, DefaultPosition, DefaultPosition, probotPose, prognoPose);
+            false, etool, config_flags, ecustomframe, 0, etoolframe, eExternalFrame, false, DefaultPosition, DefaultPosition, probotPose, prognoPose);
         // The program comes from this type object, while progNo below selects point 2; the two
         // have to name the same point as the id in the value.
         var pointtype = new ProgramPointType(id: 0, name: "Program 0");
