@@ -194,46 +194,46 @@ class Program
 
         // Holds one line per failed example in run order, each pairing the example name with the
         // status description.
-        List<string> ListFunNameError = new List<string>(); // 存储错误函数名称的列表
+        List<string> errorFunctions = new List<string>(); // 存储错误函数名称的列表
         // Always reaches 14 because every example runs whatever the earlier ones returned; a
         // failure never stops the sequence.
-        int nFnRunQty = 0;    // 运行的函数总数
-        int nErrQty = 0;      // 错误函数的总数
+        int totalFunctions = 0;    // 运行的函数总数
+        int errorCount = 0;      // 错误函数的总数
         
 
         Console.WriteLine("按顺序运行所有函数/Run all functions in order:");
         
         // 按顺序执行所有运动控制函数，记录成功和失败的数量
         // Execute all motion control functions in order, record number of successes and failures
-        statusCode = GetMotionParameters.Run(controllerIP, useLocalProxy); nFnRunQty++; if (statusCode != StatusCode.OK) { ListFunNameError.Add($"获取机器人参数/GetMotionParameters: {statusCode.GetDescription()}"); nErrQty++; }
-        statusCode = SetMotionParameters.Run(controllerIP, useLocalProxy); nFnRunQty++; if (statusCode != StatusCode.OK) { ListFunNameError.Add($"设置机器人参数/SetMotionParameters: {statusCode.GetDescription()}"); nErrQty++; }
-        statusCode = ConvertCartToJoint.Run(controllerIP, useLocalProxy); nFnRunQty++; if (statusCode != StatusCode.OK) { ListFunNameError.Add($"笛卡尔转关节/ConvertCartToJoint: {statusCode.GetDescription()}"); nErrQty++; }
-        statusCode = ConvertJointToCart.Run(controllerIP, useLocalProxy); nFnRunQty++; if (statusCode != StatusCode.OK) { ListFunNameError.Add($"关节转笛卡尔/ConvertJointToCart: {statusCode.GetDescription()}"); nErrQty++; }
-        statusCode = MoveJoint.Run(controllerIP, useLocalProxy); nFnRunQty++; if (statusCode != StatusCode.OK) { ListFunNameError.Add($"关节运动/MoveJoint: {statusCode.GetDescription()}"); nErrQty++; }
-        statusCode = MoveLine.Run(controllerIP, useLocalProxy); nFnRunQty++; if (statusCode != StatusCode.OK) { ListFunNameError.Add($"直线运动/MoveLine: {statusCode.GetDescription()}"); nErrQty++; }
-        statusCode = MoveCircle.Run(controllerIP, useLocalProxy); nFnRunQty++; if (statusCode != StatusCode.OK) { ListFunNameError.Add($"弧线运动/MoveCircle: {statusCode.GetDescription()}"); nErrQty++; }
-        statusCode = GetCurrentPose.Run(controllerIP, useLocalProxy); nFnRunQty++; if (statusCode != StatusCode.OK) { ListFunNameError.Add($"获取当前位姿/GetCurrentPose: {statusCode.GetDescription()}"); nErrQty++; }
-        statusCode = GetDHParam.Run(controllerIP, useLocalProxy); nFnRunQty++; if (statusCode != StatusCode.OK) { ListFunNameError.Add($"获取DH参数/GetDHParam: {statusCode.GetDescription()}"); nErrQty++; }
-        statusCode = SetDHParam.Run(controllerIP, useLocalProxy); nFnRunQty++; if (statusCode != StatusCode.OK) { ListFunNameError.Add($"设置DH参数/SetDHParam: {statusCode.GetDescription()}"); nErrQty++; }
-        statusCode = DragControl.Run(controllerIP, useLocalProxy); nFnRunQty++; if (statusCode != StatusCode.OK) { ListFunNameError.Add($"拖动控制/DragControl: {statusCode.GetDescription()}"); nErrQty++; }
-        statusCode = PositionControl.Run(controllerIP, useLocalProxy); nFnRunQty++; if (statusCode != StatusCode.OK) { ListFunNameError.Add($"位置控制/PositionControl: {statusCode.GetDescription()}"); nErrQty++; }
-        statusCode = PayloadControl.Run(controllerIP, useLocalProxy); nFnRunQty++; if (statusCode != StatusCode.OK) { ListFunNameError.Add($"负载控制/PayloadControl: {statusCode.GetDescription()}"); nErrQty++; }
-        statusCode = PayloadIdentify.Run(controllerIP, useLocalProxy); nFnRunQty++; if (statusCode != StatusCode.OK) { ListFunNameError.Add($"负载测定/PayloadIdentify: {statusCode.GetDescription()}"); nErrQty++; }
+        statusCode = GetMotionParameters.Run(controllerIP, useLocalProxy); totalFunctions++; if (statusCode != StatusCode.OK) { errorFunctions.Add($"获取机器人参数/GetMotionParameters: {statusCode.GetDescription()}"); errorCount++; }
+        statusCode = SetMotionParameters.Run(controllerIP, useLocalProxy); totalFunctions++; if (statusCode != StatusCode.OK) { errorFunctions.Add($"设置机器人参数/SetMotionParameters: {statusCode.GetDescription()}"); errorCount++; }
+        statusCode = ConvertCartToJoint.Run(controllerIP, useLocalProxy); totalFunctions++; if (statusCode != StatusCode.OK) { errorFunctions.Add($"笛卡尔转关节/ConvertCartToJoint: {statusCode.GetDescription()}"); errorCount++; }
+        statusCode = ConvertJointToCart.Run(controllerIP, useLocalProxy); totalFunctions++; if (statusCode != StatusCode.OK) { errorFunctions.Add($"关节转笛卡尔/ConvertJointToCart: {statusCode.GetDescription()}"); errorCount++; }
+        statusCode = MoveJoint.Run(controllerIP, useLocalProxy); totalFunctions++; if (statusCode != StatusCode.OK) { errorFunctions.Add($"关节运动/MoveJoint: {statusCode.GetDescription()}"); errorCount++; }
+        statusCode = MoveLine.Run(controllerIP, useLocalProxy); totalFunctions++; if (statusCode != StatusCode.OK) { errorFunctions.Add($"直线运动/MoveLine: {statusCode.GetDescription()}"); errorCount++; }
+        statusCode = MoveCircle.Run(controllerIP, useLocalProxy); totalFunctions++; if (statusCode != StatusCode.OK) { errorFunctions.Add($"弧线运动/MoveCircle: {statusCode.GetDescription()}"); errorCount++; }
+        statusCode = GetCurrentPose.Run(controllerIP, useLocalProxy); totalFunctions++; if (statusCode != StatusCode.OK) { errorFunctions.Add($"获取当前位姿/GetCurrentPose: {statusCode.GetDescription()}"); errorCount++; }
+        statusCode = GetDHParam.Run(controllerIP, useLocalProxy); totalFunctions++; if (statusCode != StatusCode.OK) { errorFunctions.Add($"获取DH参数/GetDHParam: {statusCode.GetDescription()}"); errorCount++; }
+        statusCode = SetDHParam.Run(controllerIP, useLocalProxy); totalFunctions++; if (statusCode != StatusCode.OK) { errorFunctions.Add($"设置DH参数/SetDHParam: {statusCode.GetDescription()}"); errorCount++; }
+        statusCode = DragControl.Run(controllerIP, useLocalProxy); totalFunctions++; if (statusCode != StatusCode.OK) { errorFunctions.Add($"拖动控制/DragControl: {statusCode.GetDescription()}"); errorCount++; }
+        statusCode = PositionControl.Run(controllerIP, useLocalProxy); totalFunctions++; if (statusCode != StatusCode.OK) { errorFunctions.Add($"位置控制/PositionControl: {statusCode.GetDescription()}"); errorCount++; }
+        statusCode = PayloadControl.Run(controllerIP, useLocalProxy); totalFunctions++; if (statusCode != StatusCode.OK) { errorFunctions.Add($"负载控制/PayloadControl: {statusCode.GetDescription()}"); errorCount++; }
+        statusCode = PayloadIdentify.Run(controllerIP, useLocalProxy); totalFunctions++; if (statusCode != StatusCode.OK) { errorFunctions.Add($"负载测定/PayloadIdentify: {statusCode.GetDescription()}"); errorCount++; }
 
-        // nErrQty always equals the number of entries in ListFunNameError, since both are updated
+        // errorCount always equals the number of entries in errorFunctions, since both are updated
         // together on each failure.
-        Console.WriteLine($"运行所有函数完成，共运行 {nFnRunQty} 个函数，错误 {nErrQty} 个");
-        Console.WriteLine($"All functions have been executed. A total of {nFnRunQty} functions were run, with {nErrQty} errors.");
+        Console.WriteLine($"运行所有函数完成，共运行 {totalFunctions} 个函数，错误 {errorCount} 个");
+        Console.WriteLine($"All functions have been executed. A total of {totalFunctions} functions were run, with {errorCount} errors.");
         
         // 输出执行结果统计
         // Output execution results statistics
-        if (nErrQty > 0)
+        if (errorCount > 0)
         {
             Console.WriteLine("运行错误函数列表：");
             Console.WriteLine("List of functions with errors:");
-            foreach (string strFunName in ListFunNameError)
+            foreach (string functionName in errorFunctions)
             {
-                Console.WriteLine(strFunName);
+                Console.WriteLine(functionName);
             }
         } 
         else
