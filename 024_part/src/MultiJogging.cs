@@ -95,13 +95,13 @@ public class MultiJogging
         finally
         {
             // 不管前面的操作是否出现异常，都断开控制器通讯连接
-            StatusCode localStatusCode = arm.Disconnect();
-            if (localStatusCode != StatusCode.OK)
+            StatusCode disconnectStatus = arm.Disconnect();
+            if (disconnectStatus != StatusCode.OK)
             {
-                Console.WriteLine(localStatusCode.GetDescription());
+                Console.WriteLine(disconnectStatus.GetDescription());
                 // Keeps an earlier error code instead of overwriting it with the disconnect
                 // failure.
-                if (statusCode == StatusCode.OK) statusCode = localStatusCode;
+                if (statusCode == StatusCode.OK) statusCode = disconnectStatus;
             }
         }
 

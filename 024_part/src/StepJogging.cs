@@ -112,12 +112,12 @@ public class StepJogging
         finally
         {
             // 不管前面的操作是否出现异常，都断开控制器通讯连接
-            StatusCode localStatusCode = arm.Disconnect();
-            if (localStatusCode != StatusCode.OK)
+            StatusCode disconnectStatus = arm.Disconnect();
+            if (disconnectStatus != StatusCode.OK)
             {
-                Console.WriteLine(localStatusCode.GetDescription());
+                Console.WriteLine(disconnectStatus.GetDescription());
                 // A disconnect error replaces the result only when every earlier step succeeded.
-                if (statusCode == StatusCode.OK) statusCode = localStatusCode;
+                if (statusCode == StatusCode.OK) statusCode = disconnectStatus;
             }
         }
 
