@@ -616,8 +616,7 @@ namespace Lanvilia.IR.FileManager
                 System.Console.WriteLine("type error: " + type.ToString());
                 return null;
             }
-            Object param = new { cmd = "pick_dir_list", recursive = false, dir_list = dir };
-            return param;
+            return new { cmd = "pick_dir_list", recursive = false, dir_list = dir };
         }
 
         private StatusCode ListFiles(FileType type, ref List<string> fl)
